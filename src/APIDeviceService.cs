@@ -6,7 +6,7 @@ using SydatiaNewsEngine;
 /// <summary>
 /// Registers a device with the backend at /api/device.
 /// </summary>
-public class APIDeviceService : SydatiaNewsEngine.AbstractService
+public class APIDeviceService : AbstractService
 {
     private string deviceId;
     

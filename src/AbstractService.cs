@@ -7,6 +7,7 @@ using SydatiaNewsEngine;
 using Facebook.Unity;
 using System;
 using RenviRio;
+using LitJson;
 
 /// <summary>
 /// Base class for backend calls. Start shows a loader, JSONEncode builds the body, a coroutine

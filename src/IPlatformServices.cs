@@ -8,55 +8,51 @@ public interface IPlatformServices
 
     void GetFriendList(PlayerFriendListCallback cb);
 
-    void OpenOverlayInviteWindow();
+    string GetPlatformName();
 
-    void OpenOverlayPage(string url);
+    bool hasBoughtTheGame();
 
-    void GetGameStatFromCloud(string statName, GetGameStatCallback cb);
+    void openTheReviewWindow();
 
-    void SetGameStatInCloud(string statName, int value, SetGameStatCallback cb);
+    void RefreshAndCheckStatut();
 
-    void GetUserVote(GetUserVoteCallback cb);
+    UnityEngine.Sprite GetPlayerIcon(string platformId);
 
-    void LocalStorageInit(StorageCallback cb);
+    void GetGameStat(string gameStat, GetGameStatCallback cb);
 
-    void LocalStorageExists(string storagePath, StorageCallback cb);
+    void SetGameStat(string gameStat, int value, SetGameStatCallback cb);
 
-    void LocalStorageGetText(string storagePath, StorageCallback cb);
+    void IncreaseGameState(string gameStat, int increment, SetGameStatCallback cb);
 
-    void LocalStorageSaveText(string storagePath, string content, StorageCallback cb);
+    void SubmitScore(string leaderboard, int highScore);
 
-    void LocalStorageDelete(string storagePath, StorageCallback cb);
+    void ShowLeaderboard(string leaderboard);
 
-    void CloudStorageExists(string storagePath, StorageCallback cb);
+    string LoadFromCloud(string fileName);
 
-    void CloudStorageGetText(string storagePath, StorageCallback cb);
+    void SaveInCloud(string data, string fileName);
 
-    void CloudStorageSaveText(string storagePath, string content, StorageCallback cb);
+    string ReadFromFile(string filename, StorageCallback storageCallback);
 
-    void CloudStorageClear(string storagePath, bool recursive, StorageCallback cb);
+    void SaveInFile(string json, string fileName, StorageCallback storageCallback);
 
-    void CloudStorageDelete(string storagePath, StorageCallback cb);
+    void CreateItem(CreateItemCallback cb);
 
-    void WorkshopCreateNewItem(CreateItemCallback cb);
+    void UpdateItem(UpdateItemCallback cb, ulong itemId, string patchNotes, string content, string preview, string title, string description, System.Collections.Generic.List<string> tagList, string language);
 
-    void WorkshopUpdateItemContent(UpdateItemCallback cb, ulong itemId, string pszContentFolder);
+    void QueryItems(UpdateItemCallback cb);
 
-    void WorkshopPublishItem(UpdateItemCallback cb, ulong itemId, UpdateItemInfo updateInfos);
+    System.Collections.Generic.List<ulong> GetItemsSubscribed();
 
-    void WorkshopSubscribeItem(UpdateItemCallback cb, ulong itemId);
+    InstallInfos GetInstallInfosForItem(ulong itemId);
 
-    void WorkshopGetItemInstallInfo(ulong itemId, ItemInstallInfoCallback cb);
+    void VoteForItem(ulong itemId, bool voteUp);
 
-    ulong[] WorkshopGetSubscribedItemList();
+    void GetVoteForItem(ulong itemId, GetUserVoteCallback cb);
 
-    string[] WorkshopDownloadItems();
+    void InvitePeopleOnFacebook();
 
-    void RichPresenceSetValue(string key, string value);
+    bool IsScreenshotAvailableOnSocialNetwork(SocialNetworkType socialNetwork);
 
-    void RichPresenceClearAll();
-
-    string FriendPlayerImagePath();
-
-    string ItemImagePath(ulong itemId);
+    void ShareOnSocialNetwork(SocialNetworkType socialNetwork, string text, string url, UnityEngine.Texture2D texture);
 }

@@ -1,3 +1,4 @@
+using InControl;
 using UnityEngine;
 
 [RequireComponent(typeof(InControlManager))]

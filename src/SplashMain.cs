@@ -183,7 +183,7 @@ public class SplashMain : GenericScene
         }
         catch (Exception ex)
         {
-            bool isError = false;
+            bool isError = !PlayerModel.Instance.isBackupValid();
 
             if (PlayerModel.Instance.isBackupValid())
             {

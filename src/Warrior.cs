@@ -63,11 +63,11 @@ public class Warrior : ObjectWithCaract {
     {        
         // init
         equipement = new List<ItemOnChar>();
-        initEffectManager();
         unlockedSpell = new List<int>();
 
         // assigne
         this.classeId = classeId;
+        initEffectManager();
         this.level = level;
         this.talentPoints = (this.level -1) * 2;
         if (exp == 0)

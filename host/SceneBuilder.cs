@@ -1,0 +1,242 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Host
+{
+    /// <summary>The one builder for scenes and prefabs: an object with the root component(s), then, as a scene holds
+    /// them, the objects that its public (and [SerializeField]) fields reference, with the components that the code asks
+    /// of them (read from the game's IL: `field.GetComponent&lt;T&gt;()`), and list fields with as many entries as the code
+    /// indexes. What a field's type can't tell stands in <see cref="Hints"/>.</summary>
+    public static class SceneBuilder
+    {
+        const int MaxDepth = 5;
+        static readonly Assembly game = typeof(AbstractService).Assembly;
+
+        /// <summary>"Type.field" -> words: a number (list entries), component class names, "inactive" (the object starts
+        /// hidden), "prefab" (an asset, not a scene object), "name=X" (the object's name), "none" (left empty).</summary>
+        public static readonly Dictionary<string, string> Hints = new Dictionary<string, string>
+        {
+        };
+
+        static Dictionary<FieldInfo, HashSet<Type>> asked;
+        static Dictionary<FieldInfo, int> indexed;
+
+        public static Type FindType(string name)
+        {
+            foreach (Assembly a in new[] { game, typeof(GameObject).Assembly })
+            {
+                Type t = a.GetType(name) ?? a.GetTypes().FirstOrDefault(x => x.Name == name && x.IsPublic);
+                if (t != null) return t;
+            }
+            return null;
+        }
+
+        public static void BuildScene(string scene)
+        {
+            var camera = new GameObject("Main Camera") { tag = "MainCamera" };
+            camera.AddComponent<Camera>();
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+            string[] classes;
+            if (!GameHost.Scenes.TryGetValue(scene, out classes)) classes = new string[0];
+            var roots = new List<GameObject>();
+            foreach (string name in classes)
+            {
+                Type type = FindType(name);
+                if (type == null) { Console.WriteLine("[scene] " + scene + ": " + name + " is not in the code"); continue; }
+                var root = new GameObject(name);
+                root.SetActive(false);
+                root.AddComponent<Canvas>();
+                Fill(root.AddComponent(type), new List<Component>(), 0);
+                roots.Add(root);
+            }
+            if (roots.Count == 0) Console.WriteLine("[scene] " + scene + ": its main class is not in the code; loaded empty");
+            foreach (GameObject root in roots) root.SetActive(true);
+        }
+
+        public static GameObject BuildPrefab(string path, string[] classes)
+        {
+            GameObject root = Resources.NewAsset(path.Substring(path.LastIndexOf('/') + 1));
+            foreach (string name in classes)
+            {
+                Type type = FindType(name);
+                if (type == null) { Console.WriteLine("[prefab] " + path + ": no class " + name); continue; }
+                Component c = root.GetComponent(type) ?? root.AddComponent(type);
+                Fill(c, new List<Component>(), 0);
+            }
+            return root;
+        }
+
+        static IEnumerable<FieldInfo> Fields(Type t)
+        {
+            for (; t != null && t.Assembly == game; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), true))
+                        yield return f;
+        }
+
+        static string Hint(Type owner, FieldInfo f)
+        {
+            for (Type t = owner; t != null && t.Assembly == game; t = t.BaseType)
+                if (Hints.TryGetValue(t.Name + "." + f.Name, out string h)) return h;
+            return "";
+        }
+
+        static bool IsObject(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) || t == typeof(Sprite); }
+        static Type Element(Type t)
+        {
+            if (t.IsArray) return t.GetElementType();
+            return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+        }
+
+        static void Fill(Component c, List<Component> path, int depth)
+        {
+            if (c.GetType().Assembly != game) return;
+            path = new List<Component>(path) { c };
+            foreach (FieldInfo f in Fields(c.GetType()))
+            {
+                Type ft = f.FieldType, element = Element(ft);
+                string[] hint = Hint(c.GetType(), f).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                if (hint.Contains("none")) continue;
+                object current = f.GetValue(c);
+                if (IsObject(ft))
+                {
+                    if (current != null && !(current is UnityEngine.Object o && !o)) continue;
+                    Component existing = typeof(Component).IsAssignableFrom(ft) ? path.FirstOrDefault(ft.IsInstanceOfType) : null;
+                    f.SetValue(c, existing != null ? existing : Make(c.gameObject, f, f.Name, ft, hint, path, depth));
+                }
+                else if (element != null && IsObject(element))
+                {
+                    if (current is ICollection coll && coll.Count > 0) continue;
+                    int count = hint.Select(w => int.TryParse(w, out int n) ? n : -1).Where(n => n >= 0).DefaultIfEmpty(Indexed(f)).First();
+                    var items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+                    for (int i = 0; i < count; i++) items.Add(Make(c.gameObject, f, f.Name + i, element, hint, path, depth));
+                    if (ft.IsArray)
+                    {
+                        Array array = Array.CreateInstance(element, count);
+                        items.CopyTo(array, 0);
+                        f.SetValue(c, array);
+                    }
+                    else f.SetValue(c, items);
+                }
+            }
+        }
+
+        static object Make(GameObject parent, FieldInfo f, string name, Type type, string[] hint, List<Component> path, int depth)
+        {
+            if (type == typeof(Sprite)) return new Sprite { name = name };
+            if (depth >= MaxDepth) return null;
+            var types = new List<Type>();
+            if (type != typeof(GameObject)) types.Add(type);
+            HashSet<Type> wanted;
+            if (Asked().TryGetValue(f, out wanted)) types.AddRange(wanted);
+            foreach (string w in hint)
+                if (!char.IsDigit(w[0]) && w != "inactive" && w != "prefab" && !w.StartsWith("name=")) types.Add(FindType(w));
+            types = types.Where(t => t != null && !t.IsAbstract && !t.IsInterface && t != typeof(Transform) && t != typeof(RectTransform)).Distinct().ToList();
+            if (type != typeof(GameObject) && !types.Contains(type))
+            {
+                Type concrete = types.FirstOrDefault(type.IsAssignableFrom);
+                if (concrete == null) return null;
+            }
+            string objectName = hint.Where(w => w.StartsWith("name=")).Select(w => w.Substring(5)).FirstOrDefault() ?? name;
+            GameObject go = hint.Contains("prefab") ? Resources.NewAsset(objectName) : new GameObject(objectName);
+            if (!hint.Contains("prefab")) go.transform.SetParent(parent.transform, false);
+            if (hint.Contains("inactive")) go.SetActive(false);
+            foreach (Type t in types)
+            {
+                if (go.GetComponent(t) != null) continue;
+                Component added = go.AddComponent(t);
+                if (added is Selectable s && go.GetComponent<Image>() == null) s.targetGraphic = go.AddComponent<Image>();
+                Fill(added, path, depth + 1);
+            }
+            if (type == typeof(GameObject)) return go;
+            return go.GetComponent(type);
+        }
+
+        static int Indexed(FieldInfo f) { Asked(); return indexed.TryGetValue(f, out int n) ? n : 0; }
+
+        // Reads the game's IL once: which component each field is asked for, and the constant indexes of list fields.
+        static Dictionary<FieldInfo, HashSet<Type>> Asked()
+        {
+            if (asked != null) return asked;
+            asked = new Dictionary<FieldInfo, HashSet<Type>>();
+            indexed = new Dictionary<FieldInfo, int>();
+            var ops = typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static).Select(x => (OpCode)x.GetValue(null)).ToDictionary(o => o.Value);
+            foreach (Type type in game.GetTypes())
+                foreach (MethodBase m in type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                         .Cast<MethodBase>().Concat(type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)))
+                {
+                    byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+                    if (il != null) ScanMethod(m, il, ops);
+                }
+            return asked;
+        }
+
+        static void ScanMethod(MethodBase m, byte[] il, Dictionary<short, OpCode> ops)
+        {
+            var code = new List<KeyValuePair<OpCode, long>>();
+            for (int i = 0; i < il.Length;)
+            {
+                short value = il[i++];
+                if (value == 0xFE) value = (short)(0xFE00 | il[i++]);
+                if (!ops.TryGetValue(value, out OpCode op)) return;
+                long operand = 0;
+                switch (op.OperandType)
+                {
+                    case OperandType.InlineNone: break;
+                    case OperandType.ShortInlineBrTarget: case OperandType.ShortInlineI: case OperandType.ShortInlineVar: operand = (sbyte)il[i]; i += 1; break;
+                    case OperandType.InlineVar: i += 2; break;
+                    case OperandType.InlineI8: case OperandType.InlineR: i += 8; break;
+                    case OperandType.InlineSwitch: i += 4 + 4 * BitConverter.ToInt32(il, i); break;
+                    default: operand = BitConverter.ToInt32(il, i); i += 4; break;
+                }
+                code.Add(new KeyValuePair<OpCode, long>(op, operand));
+            }
+            Type[] typeArgs = m.DeclaringType.IsGenericType ? m.DeclaringType.GetGenericArguments() : null;
+            Type[] methodArgs = m.IsGenericMethod ? m.GetGenericArguments() : null;
+            for (int i = 0; i < code.Count; i++)
+            {
+                OpCode op = code[i].Key;
+                if (op != OpCodes.Ldfld && op != OpCodes.Ldsfld) continue;
+                FieldInfo field;
+                try { field = m.Module.ResolveField((int)code[i].Value, typeArgs, methodArgs); } catch (Exception) { continue; }
+                if (field.DeclaringType.Assembly != game) continue;
+                int? constant = null;
+                for (int j = i + 1; j < Math.Min(code.Count, i + 6); j++)
+                {
+                    OpCode next = code[j].Key;
+                    if (next == OpCodes.Ldfld || next == OpCodes.Ldsfld || next == OpCodes.Stfld || next.FlowControl == FlowControl.Branch || next.FlowControl == FlowControl.Cond_Branch) break;
+                    int? c = Constant(next, code[j].Value);
+                    if (c != null) { constant = c; continue; }
+                    if (next.Name.StartsWith("ldelem") && constant != null) { indexed[field] = Math.Max(indexed.TryGetValue(field, out int k) ? k : 0, constant.Value + 1); break; }
+                    if (next != OpCodes.Call && next != OpCodes.Callvirt) continue;
+                    MethodBase called;
+                    try { called = m.Module.ResolveMethod((int)code[j].Value, typeArgs, methodArgs); } catch (Exception) { break; }
+                    if ((called.Name == "get_Item" || called.Name == "ElementAt") && constant != null)
+                        indexed[field] = Math.Max(indexed.TryGetValue(field, out int n) ? n : 0, constant.Value + 1);
+                    else if (called.Name.StartsWith("GetComponent") && called.IsGenericMethod)
+                    {
+                        if (!asked.TryGetValue(field, out HashSet<Type> set)) asked[field] = set = new HashSet<Type>();
+                        set.Add(called.GetGenericArguments()[0]);
+                        break;
+                    }
+                    else if (called.Name != "get_gameObject" && called.Name != "get_transform" && called.Name != "get_Item" && called.Name != "ElementAt") break;
+                }
+            }
+        }
+
+        static int? Constant(OpCode op, long operand)
+        {
+            if (op == OpCodes.Ldc_I4_S || op == OpCodes.Ldc_I4) return (int)operand;
+            if (op == OpCodes.Ldc_I4_M1) return -1;
+            string n = op.Name;
+            return n.StartsWith("ldc.i4.") && n.Length == 8 && char.IsDigit(n[7]) ? n[7] - '0' : (int?)null;
+        }
+    }
+}

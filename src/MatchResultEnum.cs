@@ -1,0 +1,6 @@
+public enum MatchResultEnum
+{
+    WIN,
+    LOSE,
+    EQUALITY
+}

@@ -1,0 +1,5 @@
+public enum MusicType {
+    MENU,
+    FIGHT,
+    BOSS
+}

@@ -1,0 +1,19 @@
+public enum ShortcutAction {
+    MOVE_DOWN,
+    MOVE_TOP,
+    MOVE_LEFT,
+    MOVE_RIGHT,
+    SPELL_1,
+    SPELL_2,
+    SPELL_3,
+    SKILL_1,
+    SKILL_2,
+    SKILL_3,
+    SKILL_4,
+    SKILL_5,
+    SKILL_6,
+    CAMERA_TOP,
+    CAMERA_LEFT,
+    CAMERA_DOWN,
+    CAMERA_RIGHT
+}

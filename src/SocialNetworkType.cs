@@ -1,0 +1,5 @@
+public enum SocialNetworkType
+{
+    FACEBOOK,
+    TWITTER
+}

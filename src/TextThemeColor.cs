@@ -1,0 +1,5 @@
+public enum TextThemeColor {
+    NONE,
+    DARK_YELLOW_TEXT,
+    BLUE_TEXT
+}
