@@ -14,26 +14,26 @@ namespace Host
     /// commands `scene`, `call`, `key`, `wait` and `show`.</summary>
     public static class GameHost
     {
-        /// <summary>Scene name -> the class(es) at the scene's root. The main classes of MenuScene, ExplorationScene and
-        /// ProfileScene are not in the code: those scenes load with what the table holds, or empty.</summary>
+        /// <summary>Scene name -> the class(es) at the scene's root, the main one first; "" where the main class is not
+        /// in the code (MenuScene, ExplorationScene, ProfileScene): such a scene loads with the rest, or empty.</summary>
         public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
         {
             { "SplashScene", new[] { "SplashMain" } },
-            { "MenuScene", new[] { "BottomBar" } },
-            { "CampaignScene", new[] { "CampaignMain", "BottomBar" } },
+            { "MenuScene", new[] { "", "MenusInstance" } },
+            { "CampaignScene", new[] { "CampaignMain", "MenusInstance" } },
             { "FightScene", new[] { "FightMain" } },
-            { "ExplorationScene", new string[0] },
+            { "ExplorationScene", new[] { "" } },
             { "InfiniteDungeonScene", new[] { "InfiniteDungeonMain" } },
             { "ManorScene", new[] { "ManorMain" } },
             { "RouletteScene", new[] { "RouletteMain" } },
-            { "ShopScene", new[] { "ShopMain" } },
+            { "ShopScene", new[] { "ShopMain", "MenusInstance" } },
             { "SkinScene", new[] { "SkinMain" } },
             { "CreditsScene", new[] { "CreditsScene" } },
             { "DemoLanguageSelection", new[] { "DemoLanguageSelectionMain" } },
-            { "EquipmentScene", new[] { "EquipmentMain" } },
+            { "EquipmentScene", new[] { "EquipmentMain", "MenusInstance" } },
             { "CraftScene", new[] { "CraftMain" } },
             { "DungeonCreationScene", new[] { "DungeonCreationMain" } },
-            { "ProfileScene", new string[0] },
+            { "ProfileScene", new[] { "" } },
         };
 
         public static string ServerUrl { get; private set; }

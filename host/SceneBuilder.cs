@@ -19,14 +19,16 @@ namespace Host
         const int MaxDepth = 5;
         static readonly Assembly game = typeof(AbstractService).Assembly;
 
-        /// <summary>"Type.field" -> words: a number (list entries), component class names, "inactive" (the object starts
-        /// hidden), "prefab" (an asset, not a scene object), "name=X" (the object's name), "none" (left empty).</summary>
+        /// <summary>"Type.field" -> words: a number (list entries), component class names, "inactive" or "active" (how the
+        /// object starts; else hidden when the code only ever shows it), "prefab" (an asset, not a scene object),
+        /// "name=X" (the object's name), "none" (left empty).</summary>
         public static readonly Dictionary<string, string> Hints = new Dictionary<string, string>
         {
         };
 
         static Dictionary<FieldInfo, HashSet<Type>> asked;
         static Dictionary<FieldInfo, int> indexed;
+        static Dictionary<FieldInfo, string> shown;
 
         public static Type FindType(string name)
         {
@@ -48,6 +50,7 @@ namespace Host
             var roots = new List<GameObject>();
             foreach (string name in classes)
             {
+                if (name == "") { Console.WriteLine("[scene] " + scene + ": its main class is not in the code"); continue; }
                 Type type = FindType(name);
                 if (type == null) { Console.WriteLine("[scene] " + scene + ": " + name + " is not in the code"); continue; }
                 var root = new GameObject(name);
@@ -56,7 +59,7 @@ namespace Host
                 Fill(root.AddComponent(type), new List<Component>(), 0);
                 roots.Add(root);
             }
-            if (roots.Count == 0) Console.WriteLine("[scene] " + scene + ": its main class is not in the code; loaded empty");
+            if (roots.Count == 0) Console.WriteLine("[scene] " + scene + ": loaded empty");
             foreach (GameObject root in roots) root.SetActive(true);
         }
 
@@ -65,6 +68,7 @@ namespace Host
             GameObject root = Resources.NewAsset(path.Substring(path.LastIndexOf('/') + 1));
             foreach (string name in classes)
             {
+                if (name == "") { Console.WriteLine("[scene] " + scene + ": its main class is not in the code"); continue; }
                 Type type = FindType(name);
                 if (type == null) { Console.WriteLine("[prefab] " + path + ": no class " + name); continue; }
                 Component c = root.GetComponent(type) ?? root.AddComponent(type);
@@ -137,7 +141,7 @@ namespace Host
             HashSet<Type> wanted;
             if (Asked().TryGetValue(f, out wanted)) types.AddRange(wanted);
             foreach (string w in hint)
-                if (!char.IsDigit(w[0]) && w != "inactive" && w != "prefab" && !w.StartsWith("name=")) types.Add(FindType(w));
+                if (!char.IsDigit(w[0]) && w != "inactive" && w != "active" && w != "prefab" && !w.StartsWith("name=")) types.Add(FindType(w));
             types = types.Where(t => t != null && !t.IsAbstract && !t.IsInterface && t != typeof(Transform) && t != typeof(RectTransform)).Distinct().ToList();
             if (type != typeof(GameObject) && !types.Contains(type))
             {
@@ -147,7 +151,8 @@ namespace Host
             string objectName = hint.Where(w => w.StartsWith("name=")).Select(w => w.Substring(5)).FirstOrDefault() ?? name;
             GameObject go = hint.Contains("prefab") ? Resources.NewAsset(objectName) : new GameObject(objectName);
             if (!hint.Contains("prefab")) go.transform.SetParent(parent.transform, false);
-            if (hint.Contains("inactive")) go.SetActive(false);
+            string how;
+            if (hint.Contains("inactive") || !hint.Contains("active") && Asked() != null && shown.TryGetValue(f, out how) && how == "1") go.SetActive(false);
             foreach (Type t in types)
             {
                 if (go.GetComponent(t) != null) continue;
@@ -161,12 +166,14 @@ namespace Host
 
         static int Indexed(FieldInfo f) { Asked(); return indexed.TryGetValue(f, out int n) ? n : 0; }
 
-        // Reads the game's IL once: which component each field is asked for, and the constant indexes of list fields.
+        // Reads the game's IL once: which component each field is asked for, the constant indexes of list fields, and
+        // whether the code only ever shows the field's object (SetActive(true)): such an object starts hidden.
         static Dictionary<FieldInfo, HashSet<Type>> Asked()
         {
             if (asked != null) return asked;
             asked = new Dictionary<FieldInfo, HashSet<Type>>();
             indexed = new Dictionary<FieldInfo, int>();
+            shown = new Dictionary<FieldInfo, string>();
             var ops = typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static).Select(x => (OpCode)x.GetValue(null)).ToDictionary(o => o.Value);
             foreach (Type type in game.GetTypes())
                 foreach (MethodBase m in type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
@@ -224,6 +231,12 @@ namespace Host
                     {
                         if (!asked.TryGetValue(field, out HashSet<Type> set)) asked[field] = set = new HashSet<Type>();
                         set.Add(called.GetGenericArguments()[0]);
+                        break;
+                    }
+                    else if (called.Name == "SetActive")
+                    {
+                        string how = constant == null ? "v" : constant.Value.ToString();
+                        shown[field] = shown.TryGetValue(field, out string before) && before != how ? "v" : how;
                         break;
                     }
                     else if (called.Name != "get_gameObject" && called.Name != "get_transform" && called.Name != "get_Item" && called.Name != "ElementAt") break;

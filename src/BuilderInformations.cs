@@ -3,10 +3,15 @@
 /// </summary>
 public class BuilderInformations : LocalDataObject
 {
-    public const int MAX_BUILDING_LEVEL = 5;
+    const int MAX_BUILDING_LEVEL = 5;
 
     public string STORAGE_FILE = "builder.json";
     public int buildingLevel = 1;
+
+    public static int getMaxBuildingLevel()
+    {
+        return MAX_BUILDING_LEVEL;
+    }
 
     // the demo builder has everything built
     public void loadForDemo()

@@ -10,7 +10,6 @@ public class CharInFight : Fighter
     public Warrior warrior;
     public int classeId;
     public List<GameObject> spellList = new List<GameObject>();
-    public GameObject spellContainer;
     public int preSelectedSpell;
 
     public void loadWithWarrior(Warrior warrior)
@@ -69,7 +68,6 @@ public class CharInFight : Fighter
     public override void selectForTurn()
     {
         base.selectForTurn();
-        initializeSpells();
         showSpells();
     }
 
@@ -87,6 +85,7 @@ public class CharInFight : Fighter
         return spells;
     }
 
+    // loads the buttons; a button without a spell hides
     public void initializeSpells()
     {
         if (warrior == null)
@@ -98,19 +97,21 @@ public class CharInFight : Fighter
         {
             SpellBehaviour spellBehaviour = spellList[i].GetComponent<SpellBehaviour>();
             if (spellBehaviour == null) spellBehaviour = spellList[i].AddComponent<SpellBehaviour>();
-            spellList[i].SetActive(i < spells.Count);
             if (i < spells.Count) spellBehaviour.load(spells[i], this);
+            else spellList[i].SetActive(false);
         }
     }
 
     public void showSpells()
     {
-        spellContainer.SetActive(true);
+        initializeSpells();
+        int count = warrior != null ? getAvailableSpells().Count : 0;
+        for (int i = 0; i < spellList.Count; i++) spellList[i].SetActive(i < count);
     }
 
     public void hideSpells()
     {
-        spellContainer.SetActive(false);
+        foreach (GameObject go in spellList) go.SetActive(false);
     }
 
     public void resetCurrentSelectedSpell()

@@ -6,7 +6,7 @@ public class DataCorrector
     public static void checkMaximumBuildingLevel()
     {
         BuilderInformations builder = PlayerModel.Instance.builderInformations;
-        int level = System.Math.Max(1, System.Math.Min(builder.buildingLevel, BuilderInformations.MAX_BUILDING_LEVEL));
+        int level = System.Math.Max(1, System.Math.Min(builder.buildingLevel, BuilderInformations.getMaxBuildingLevel()));
         if (level != builder.buildingLevel)
         {
             builder.buildingLevel = level;

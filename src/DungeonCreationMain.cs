@@ -7,6 +7,7 @@ using UnityEngine;
 public class DungeonCreationMain : SceneWithBack
 {
     public GameObject monsterEditionPanel;
+    public MonsterStockContainer monsterStockContainer;
     public Dungeon dungeon;
     public int selectedRoomId;
 

@@ -157,7 +157,7 @@ public class DungeonGenerator
         List<Monster> candidates = new List<Monster>();
         foreach (Monster monster in GameModel.Instance.monsterList)
         {
-            if (themes.Contains(monster.theme) && !monster.isBoss && monster.threat > 0
+            if (themes.Contains(monster.theme) && !monster.isBoss && !monster.isObstacle && monster.threat > 0
                 && (restrictionList == null || !restrictionList.Contains(monster.monsterId)))
             {
                 candidates.Add(monster);
