@@ -68,7 +68,6 @@ namespace Host
             GameObject root = Resources.NewAsset(path.Substring(path.LastIndexOf('/') + 1));
             foreach (string name in classes)
             {
-                if (name == "") { Console.WriteLine("[scene] " + scene + ": its main class is not in the code"); continue; }
                 Type type = FindType(name);
                 if (type == null) { Console.WriteLine("[prefab] " + path + ": no class " + name); continue; }
                 Component c = root.GetComponent(type) ?? root.AddComponent(type);

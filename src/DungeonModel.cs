@@ -39,7 +39,8 @@ public class DungeonModel
 
     /// <summary>
     /// Makes the dungeon the current run: normal kind, the player's team, at the start room, with
-    /// no floor, match or pending effect left from an earlier run.
+    /// no floor or pending effect left from an earlier run (heroic, arena and match are set by the
+    /// caller and cleared on exit).
     /// </summary>
     public void createDungeonInstance(Dungeon newDungeon)
     {
@@ -49,10 +50,7 @@ public class DungeonModel
         currentRoomId = newDungeon.startRoomId;
         infiniteDungeonLevel = 0;
         manorLevel = 0;
-        isHeroic = false;
-        isArenaDungeon = false;
         heroicKeyObtained = false;
-        match = null;
         effectListByGroup.Clear();
         Debug.Log("dungeon instance created : " + newDungeon);
     }
