@@ -21,9 +21,12 @@ namespace Host
 
         /// <summary>"Type.field" -> words: a number (list entries), component class names, "inactive" or "active" (how the
         /// object starts; else hidden when the code only ever shows it), "prefab" (an asset, not a scene object),
-        /// "name=X" (the object's name), "none" (left empty).</summary>
+        /// "name=X" (the object's name), "none" (left empty);
+        /// "@Class" -> words for every object that holds a component of that class.</summary>
         public static readonly Dictionary<string, string> Hints = new Dictionary<string, string>
         {
+            { "@InfoContainer", "inactive" }, { "@ConfirmDialog", "inactive" }, { "@HelpWindow", "inactive" },
+            { "HelpWindow.previousWindow", "none" }, { "HelpWindow.nextWindow", "none" },
         };
 
         static Dictionary<FieldInfo, HashSet<Type>> asked;
@@ -147,6 +150,9 @@ namespace Host
                 Type concrete = types.FirstOrDefault(type.IsAssignableFrom);
                 if (concrete == null) return null;
             }
+            foreach (Type t in types)
+                for (Type b = t; b != null && b.Assembly == game; b = b.BaseType)
+                    if (Hints.TryGetValue("@" + b.Name, out string typeHint)) hint = hint.Concat(typeHint.Split(' ')).ToArray();
             string objectName = hint.Where(w => w.StartsWith("name=")).Select(w => w.Substring(5)).FirstOrDefault() ?? name;
             GameObject go = hint.Contains("prefab") ? Resources.NewAsset(objectName) : new GameObject(objectName);
             if (!hint.Contains("prefab")) go.transform.SetParent(parent.transform, false);

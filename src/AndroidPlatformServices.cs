@@ -130,11 +130,10 @@ public class AndroidPlatformServices : IPlatformServices
     }
 
     /// <summary>
-    /// The saved game is read asynchronously by MobileCloudManager; nothing is returned here.
+    /// The saved game is read asynchronously by MobileCloudManager.LoadFromCloud; nothing is returned here.
     /// </summary>
     public string LoadFromCloud(string fileName)
     {
-        MobileCloudManager.LoadFromCloud();
         return string.Empty;
     }
 

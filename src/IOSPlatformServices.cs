@@ -115,11 +115,10 @@ public class IOSPlatformServices : IPlatformServices
     }
 
     /// <summary>
-    /// The saved game is fetched asynchronously by MobileCloudManager; nothing is returned here.
+    /// The saved game is read asynchronously by MobileCloudManager.LoadFromCloud; nothing is returned here.
     /// </summary>
     public string LoadFromCloud(string fileName)
     {
-        MobileCloudManager.LoadFromCloud();
         return string.Empty;
     }
 
