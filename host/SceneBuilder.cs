@@ -27,11 +27,22 @@ namespace Host
         {
             { "@InfoContainer", "inactive" }, { "@ConfirmDialog", "inactive" }, { "@HelpWindow", "inactive" },
             { "HelpWindow.previousWindow", "none" }, { "HelpWindow.nextWindow", "none" },
+            // SplashScene
+            // CampaignScene, MenuScene
+            // FightScene
+            // InfiniteDungeonScene, ManorScene
+            // RouletteScene
+            // ShopScene
+            { "ShopMain.gamblingButtonList", "3" }, { "ShopMain.gamblingButtonBlueprintList", "3" },
+            // SkinScene
+            // EquipmentScene, CraftScene, DungeonCreationScene
+            // CreditsScene, DemoLanguageSelection
         };
 
         static Dictionary<FieldInfo, HashSet<Type>> asked;
         static Dictionary<FieldInfo, int> indexed;
         static Dictionary<FieldInfo, string> shown;
+        static Dictionary<Type, HashSet<Type>> selfAsked;
 
         public static Type FindType(string name)
         {
@@ -104,6 +115,11 @@ namespace Host
         static void Fill(Component c, List<Component> path, int depth)
         {
             if (c.GetType().Assembly != game) return;
+            Asked();
+            for (Type t = c.GetType(); t.Assembly == game; t = t.BaseType)
+                if (selfAsked.TryGetValue(t, out HashSet<Type> own))
+                    foreach (Type needed in own)
+                        if (needed.Assembly != game && !needed.IsAbstract && !needed.IsInterface && c.GetComponent(needed) == null) c.gameObject.AddComponent(needed);
             path = new List<Component>(path) { c };
             foreach (FieldInfo f in Fields(c.GetType()))
             {
@@ -179,6 +195,7 @@ namespace Host
             asked = new Dictionary<FieldInfo, HashSet<Type>>();
             indexed = new Dictionary<FieldInfo, int>();
             shown = new Dictionary<FieldInfo, string>();
+            selfAsked = new Dictionary<Type, HashSet<Type>>();
             var ops = typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static).Select(x => (OpCode)x.GetValue(null)).ToDictionary(o => o.Value);
             foreach (Type type in game.GetTypes())
                 foreach (MethodBase m in type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
@@ -215,6 +232,14 @@ namespace Host
             for (int i = 0; i < code.Count; i++)
             {
                 OpCode op = code[i].Key;
+                if (op == OpCodes.Ldarg_0 && !m.IsStatic && i + 1 < code.Count && code[i + 1].Key == OpCodes.Call)
+                {
+                    MethodBase self;
+                    try { self = m.Module.ResolveMethod((int)code[i + 1].Value, typeArgs, methodArgs); } catch (Exception) { continue; }
+                    if (self.Name != "GetComponent" || !self.IsGenericMethod) continue;
+                    if (!selfAsked.TryGetValue(m.DeclaringType, out HashSet<Type> own)) selfAsked[m.DeclaringType] = own = new HashSet<Type>();
+                    own.Add(self.GetGenericArguments()[0]);
+                }
                 if (op != OpCodes.Ldfld && op != OpCodes.Ldsfld) continue;
                 FieldInfo field;
                 try { field = m.Module.ResolveField((int)code[i].Value, typeArgs, methodArgs); } catch (Exception) { continue; }

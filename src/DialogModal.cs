@@ -120,7 +120,7 @@ public class DialogModal : MonoBehaviour
         {
             level = Mathf.Max(level, warrior.level);
         }
-        PlayerModel.Instance.bench.warriorList.Add(new Warrior(9, level, 0));
+        PlayerModel.Instance.bench.warriorList.Add(TeamService.newWarrior(9, level, 0));
         PlayerModel.Instance.bench.Save();
         if (infoContainer != null)
         {
