@@ -21,7 +21,8 @@ namespace Host
 
         /// <summary>"Type.field" -> words: a number (list entries), component class names, "inactive" or "active" (how the
         /// object starts; else hidden when the code only ever shows it), "prefab" (an asset, not a scene object),
-        /// "name=X" (the object's name), "none" (left empty);
+        /// "name=X" (the object's name), "children=N:Class,Class" (N child objects holding those components),
+        /// "values=a,b" (the entries of a list of numbers or strings), "none" (left empty);
         /// "@Class" -> words for every object that holds a component of that class.</summary>
         public static readonly Dictionary<string, string> Hints = new Dictionary<string, string>
         {
@@ -127,7 +128,18 @@ namespace Host
                 string[] hint = Hint(c.GetType(), f).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 if (hint.Contains("none")) continue;
                 object current = f.GetValue(c);
-                if (IsObject(ft))
+                string values = hint.Where(w => w.StartsWith("values=")).Select(w => w.Substring(7)).FirstOrDefault();
+                if (values != null)
+                {
+                    Type item = element ?? ft;
+                    var parsed = values.Split(',').Select(v => Convert.ChangeType(v, item, System.Globalization.CultureInfo.InvariantCulture)).ToList();
+                    if (element == null) { f.SetValue(c, parsed[0]); continue; }
+                    var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+                    foreach (object v in parsed) list.Add(v);
+                    if (ft.IsArray) { Array array = Array.CreateInstance(element, list.Count); list.CopyTo(array, 0); f.SetValue(c, array); }
+                    else f.SetValue(c, list);
+                }
+                else if (IsObject(ft))
                 {
                     if (current != null && !(current is UnityEngine.Object o && !o)) continue;
                     Component existing = typeof(Component).IsAssignableFrom(ft) ? path.FirstOrDefault(ft.IsInstanceOfType) : null;
@@ -159,7 +171,7 @@ namespace Host
             HashSet<Type> wanted;
             if (Asked().TryGetValue(f, out wanted)) types.AddRange(wanted);
             foreach (string w in hint)
-                if (!char.IsDigit(w[0]) && w != "inactive" && w != "active" && w != "prefab" && !w.StartsWith("name=")) types.Add(FindType(w));
+                if (!char.IsDigit(w[0]) && w != "inactive" && w != "active" && w != "prefab" && !w.Contains("=")) types.Add(FindType(w));
             types = types.Where(t => t != null && !t.IsAbstract && !t.IsInterface && t != typeof(Transform) && t != typeof(RectTransform)).Distinct().ToList();
             if (type != typeof(GameObject) && !types.Contains(type))
             {
@@ -181,6 +193,13 @@ namespace Host
                 if (added is Selectable s && go.GetComponent<Image>() == null) s.targetGraphic = go.AddComponent<Image>();
                 Fill(added, path, depth + 1);
             }
+            foreach (string[] children in hint.Where(w => w.StartsWith("children=")).Select(w => w.Substring(9).Split(':')))
+                for (int i = 0; i < int.Parse(children[0]); i++)
+                {
+                    var child = new GameObject(objectName + i);
+                    child.transform.SetParent(go.transform, false);
+                    foreach (string t in children[1].Split(',')) Fill(child.AddComponent(FindType(t)), path, depth + 1);
+                }
             if (type == typeof(GameObject)) return go;
             return go.GetComponent(type);
         }

@@ -19,6 +19,7 @@ public class FightHistoryTurn
         effectName = effect != null ? effect.name : "";
         isBlocked = effect != null && fighter.getEffectManager().getEffectWhichBlocksTurn() != null
             && fighter.getEffectManager().getEffectWhichBlocksTurn().effectId == effect.effectId;
+        UnityEngine.Debug.Log(getText());
     }
 
     public FightHistoryTurn(Fighter launcher, Spell spell)

@@ -145,6 +145,7 @@ public abstract class Fighter : MonoBehaviour, IPointerClickHandler, IPointerEnt
         animator.SetInteger("damageType", (int)damageType);
         animator.SetTrigger("hit");
         refreshSliders();
+        Debug.Log(getName() + " is hit " + damageText.text + " (life " + getFighter().life + "/" + getFighter().maxLife + ")");
         if (getFighter() != null && getFighter().life <= 0)
         {
             animator.SetBool("dead", true);

@@ -12,7 +12,6 @@ public class Room
     public List<int> linkedRoomIdList = new List<int>();
     public Group group;
     public int trap;
-    public bool visited;
 
     public Group getMonsterGroup()
     {

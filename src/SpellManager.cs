@@ -59,6 +59,7 @@ public class SpellManager
             ObjectWithCaract victim = target.getFighter();
             int result = 0;
             bool crit = false, parried = false, blocked = false;
+            string effects = "";
             if (victim != null && victim.life > 0)
             {
                 int value = power(spell, caster);
@@ -94,13 +95,13 @@ public class SpellManager
                 if (spell.cleanse) target.getEffectManager().removeDebuffs();
                 if (victim.life > 0 && !blocked)
                 {
-                    applyEffect(spell, spell.effectId, caster, target, history);
-                    applyEffect(spell, TalentsUtil.getAddEffectOnSpell(caster.talentLevelList, spell.spellId), caster, target, history);
+                    effects += applyEffect(spell, spell.effectId, caster, target, history);
+                    effects += applyEffect(spell, TalentsUtil.getAddEffectOnSpell(caster.talentLevelList, spell.spellId), caster, target, history);
                 }
                 target.refreshStats();
             }
             Debug.Log(launcher.getName() + " casts " + spell.name + " on " + target.getName() + " : " + (result < 0 ? "heal " + (-result) : "damage " + result)
-                + (crit ? " critical" : "") + (parried ? " parried" : "") + (blocked ? " blocked" : "")
+                + (crit ? " critical" : "") + (parried ? " parried" : "") + (blocked ? " blocked" : "") + effects
                 + (victim != null ? " (life " + victim.life + "/" + victim.maxLife + ")" : ""));
             history.addTarget(target, result, crit, parried, blocked);
             resultList.Add(result);
@@ -122,12 +123,13 @@ public class SpellManager
         FightModel.Instance.historyTurnList.Add(history);
     }
 
-    static void applyEffect(Spell spell, int effectId, ObjectWithCaract caster, Fighter target, FightHistoryTurn history)
+    // what happened, for the log
+    static string applyEffect(Spell spell, int effectId, ObjectWithCaract caster, Fighter target, FightHistoryTurn history)
     {
         Effect effect = EffectManager.getEffect(effectId);
         if (effect == null || effectId <= 0 || Random.Range(0, 100) >= spell.effectPourcent + talent("spellPourcentEffect", caster, spell))
         {
-            return;
+            return "";
         }
         ObjectWithCaract victim = target.getFighter();
         bool resisted = !target.getEffectManager().canApplyEffect(effectId)
@@ -135,13 +137,13 @@ public class SpellManager
             || (victim is Warrior && !((Warrior)victim).canApplyEffect(effect));
         if (resisted)
         {
-            Debug.Log(target.getName() + " resists " + effect.name);
             history.addResisted(target, effect);
-            return;
+            return ", resists " + effect.name;
         }
         int level = spell.effectLevel + talent("spellEffectLevel", caster, spell) + TalentsUtil.getEffectLevelBonus(caster.talentLevelList, effectId);
         target.getEffectManager().addEffect(effect, level);
         history.addEffect(target, effect);
+        return ", " + effect.name + " level " + level;
     }
 
     // heroes' talents and skills on a kill
