@@ -31,6 +31,8 @@ namespace Host
             // SplashScene
             // CampaignScene, MenuScene
             // FightScene
+            { "FightMain.themeObjectList", "5 SpriteRenderer" }, { "FightMain.fighterFullDetail", "name=FighterDetail" },
+            { "FightMain.endFightWindow", "prefab" }, { "FightMain.fightDetailGameObject", "prefab" }, { "PotionsPanel.potionPrefab", "prefab" },
             // InfiniteDungeonScene, ManorScene
             // RouletteScene
             // ShopScene

@@ -14,6 +14,7 @@ public class CharInFight : Fighter
 
     public void loadWithWarrior(Warrior warrior)
     {
+        numberSlots(FightModel.Instance.fightMain.characterObjectList);
         this.warrior = warrior;
         classeId = warrior.classeId;
         position = warrior.position;
@@ -63,6 +64,19 @@ public class CharInFight : Fighter
     public override bool has2Form()
     {
         return warrior != null && warrior.getClasse().has2form();
+    }
+
+    // the end of the switchForm animation: the hero takes the form the animator was sent to
+    protected override void LateUpdate()
+    {
+        base.LateUpdate();
+        int formToReach = animator.GetInteger("formToReach");
+        if (has2Form() && formToReach > 0 && formToReach != (warrior.isInSecondForm() ? 2 : 1))
+        {
+            warrior.switchForm();
+            if (FightModel.Instance.fightMain.launcher == this) showSpells();
+            refreshSliders();
+        }
     }
 
     public override void selectForTurn()

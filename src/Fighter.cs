@@ -53,6 +53,12 @@ public abstract class Fighter : MonoBehaviour, IPointerClickHandler, IPointerEnt
         return false;
     }
 
+    // each slot's position is its index in its list, empty slots included
+    public static void numberSlots(List<GameObject> slotList)
+    {
+        for (int i = 0; i < slotList.Count; i++) slotList[i].GetComponent<Fighter>().position = i;
+    }
+
     public bool isAlive()
     {
         return getFighter() != null && getFighter().life > 0;
@@ -127,7 +133,7 @@ public abstract class Fighter : MonoBehaviour, IPointerClickHandler, IPointerEnt
         OnMouseExit();
     }
 
-    void LateUpdate()
+    protected virtual void LateUpdate()
     {
         if (isSelected) selector.SetActive(true);
     }
@@ -138,6 +144,13 @@ public abstract class Fighter : MonoBehaviour, IPointerClickHandler, IPointerEnt
         damageText.gameObject.SetActive(true);
         damageText.text = (dmg < 0 ? "+" + (-dmg) : "-" + dmg) + (isCrit ? " !" : "") + (isParade ? " (" + Strings.Get("PARADE") + ")" : "");
         damageText.color = dmg < 0 ? Color.green : (isCrit ? Color.yellow : Color.red);
+        CancelInvoke("hideDamage");
+        Invoke("hideDamage", 1.5f);
+    }
+
+    public void hideDamage()
+    {
+        damageText.gameObject.SetActive(false);
     }
 
     public void getHittedWithDelay(DamageType damageType)
@@ -189,6 +202,7 @@ public abstract class Fighter : MonoBehaviour, IPointerClickHandler, IPointerEnt
     public void showDialog(string text)
     {
         dialogBox.SetActive(true);
+        dialogText.gameObject.SetActive(true);
         dialogText.text = text;
         Debug.Log(getName() + " says : " + text);
     }
@@ -196,6 +210,7 @@ public abstract class Fighter : MonoBehaviour, IPointerClickHandler, IPointerEnt
     public void hideDialog()
     {
         dialogBox.SetActive(false);
+        dialogText.gameObject.SetActive(false);
     }
 
     public void ReloadInitialPosition()

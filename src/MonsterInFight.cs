@@ -20,6 +20,7 @@ public class MonsterInFight : Fighter
             Debug.LogError("unknown monster " + monsterInPosition.monsterId);
             return;
         }
+        numberSlots(FightModel.Instance.fightMain.monsterObjectList);
         monster = template.createInstance();
         monsterId = monster.monsterId;
         position = monsterInPosition.pos;

@@ -46,6 +46,7 @@ public class SpellBehaviour : MonoBehaviour, IPointerClickHandler
             fightMain.infoContainer.showInfo(Strings.Get("NOT_ENOUGH_RESOURCES"));
             return;
         }
+        fightMain.potionsPanel.unselectAll();
         charInFight.unselectAllSpells();
         setSelected(true);
         Debug.Log(charInFight.getName() + " selects " + spell.name);
