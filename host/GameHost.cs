@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -18,7 +19,7 @@ namespace Host
         /// in the code (MenuScene, ExplorationScene, ProfileScene): such a scene loads with the rest, or empty.</summary>
         public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
         {
-            { "SplashScene", new[] { "SplashMain" } },
+            { "SplashScene", new[] { "SplashMain", "DRSteamManager" } },
             { "MenuScene", new[] { "", "MenusInstance" } },
             { "CampaignScene", new[] { "CampaignMain", "MenusInstance" } },
             { "FightScene", new[] { "FightMain" } },
@@ -93,7 +94,8 @@ namespace Host
 
         static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 
-        /// <summary>`call TYPE[#N].METHOD ARGS`: a public method of the N-th active component of TYPE, as a button's OnClick.</summary>
+        /// <summary>`call TYPE[#N].METHOD ARGS`: a public method of the N-th active component of TYPE, as a button's OnClick
+        /// (a PointerEventData parameter, as of OnDrop or OnBeginDrag, gets a new one).</summary>
         static void Call(string target, List<string> args)
         {
             int dot = target.LastIndexOf('.');
@@ -105,7 +107,7 @@ namespace Host
             Component component = EngineLoop.AllGameObjects().Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.GetComponents<Component>()).Where(type.IsInstanceOfType).Skip(index).FirstOrDefault();
             if (component == null) { Console.WriteLine("[host] no active " + typeName + "#" + index + " in the scene"); return; }
-            foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.Name == method && m.GetParameters().Length == args.Count))
+            foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.Name == method && m.GetParameters().Count(p => p.ParameterType != typeof(PointerEventData)) == args.Count))
             {
                 object[] values;
                 if (!TryParse(m.GetParameters(), args, out values)) continue;
@@ -119,16 +121,18 @@ namespace Host
 
         static bool TryParse(ParameterInfo[] parameters, List<string> args, out object[] values)
         {
-            values = new object[args.Count];
-            for (int i = 0; i < args.Count; i++)
+            values = new object[parameters.Length];
+            for (int i = 0, a = 0; i < parameters.Length; i++)
             {
                 Type t = parameters[i].ParameterType;
                 try
                 {
-                    if (t == typeof(string)) values[i] = args[i];
-                    else if (t.IsEnum) values[i] = Enum.Parse(t, args[i], true);
-                    else if (t == typeof(bool)) values[i] = bool.Parse(args[i]);
-                    else if (t.IsPrimitive || t == typeof(decimal)) values[i] = Convert.ChangeType(args[i], t, CultureInfo.InvariantCulture);
+                    if (t == typeof(PointerEventData)) { values[i] = new PointerEventData(EventSystem.current); continue; }
+                    string arg = args[a++];
+                    if (t == typeof(string)) values[i] = arg;
+                    else if (t.IsEnum) values[i] = Enum.Parse(t, arg, true);
+                    else if (t == typeof(bool)) values[i] = bool.Parse(arg);
+                    else if (t.IsPrimitive || t == typeof(decimal)) values[i] = Convert.ChangeType(arg, t, CultureInfo.InvariantCulture);
                     else return false;
                 }
                 catch (Exception) { return false; }

@@ -22,24 +22,46 @@ namespace Host
         /// <summary>"Type.field" -> words: a number (list entries), component class names, "inactive" or "active" (how the
         /// object starts; else hidden when the code only ever shows it), "prefab" (an asset, not a scene object),
         /// "name=X" (the object's name), "children=N:Class,Class" (N child objects holding those components),
-        /// "values=a,b" (the entries of a list of numbers or strings), "none" (left empty);
+        /// "values=a,b" (the entries of a list of numbers or strings), "adopt=listField" (the objects of that list field of
+        /// the same component become its children, as rows under their menu), "in=field" (made under the object of that earlier
+        /// field of the same component), "none" (left empty),
+        /// "click=Class.Method:arg" (the Button's OnClick calls that static method with that string);
         /// "@Class" -> words for every object that holds a component of that class.</summary>
         public static readonly Dictionary<string, string> Hints = new Dictionary<string, string>
         {
             { "@InfoContainer", "inactive" }, { "@ConfirmDialog", "inactive" }, { "@HelpWindow", "inactive" },
             { "HelpWindow.previousWindow", "none" }, { "HelpWindow.nextWindow", "none" },
+            { "HelpWindowButton.previousButton", "in=paginatorContainer" }, { "HelpWindowButton.blur", "HelpBlur" },
             // SplashScene
             // CampaignScene, MenuScene
+            { "BottomBar.buttonSelectorList", "4" }, { "TeamLoader.faceList", "5" },
+            { "BottomBar.workshopButton", "click=SceneTransition.LoadScene:CraftScene" }, { "BottomBar.shopButton", "click=SceneTransition.LoadScene:ShopScene" },
+            { "FlagManager.questPrefabList", "children=70:FlagObject" }, { "FlagManager.pathPrefabList", "children=69:PathBetweenFlag" },
+            { "CampaignMain.endOfTheGameContainer", "inactive" }, { "FlagManager.flagPrefab", "prefab" },
             // FightScene
+            { "FightMain.helpWindow", "children=1:HelpWindowButton" },
             { "FightMain.themeObjectList", "5 SpriteRenderer" }, { "FightMain.fighterFullDetail", "name=FighterDetail" },
             { "FightMain.endFightWindow", "prefab" }, { "FightMain.fightDetailGameObject", "prefab" }, { "PotionsPanel.potionPrefab", "prefab" },
+            { "FightMain.startMenu", "inactive" }, { "FightMain.gameOverWindow", "inactive" }, { "FightMain.potionHelp", "inactive" },
+            { "FightMain.dialogModal", "inactive" }, { "FightMain.spellUnlockAnimation", "inactive" }, { "FightMain.fightEventImage", "inactive" },
             // InfiniteDungeonScene, ManorScene
+            { "InfiniteDungeonMain.infiniteDungeonFloorLevelList", "1" }, { "InfiniteDungeonMain.menuWithSelectableElements", "adopt=infiniteDungeonFloorLevelList" },
+            { "ManorMain.manorFloorLevelList", "5" }, { "ManorMain.menuWithSelectableElements", "adopt=manorFloorLevelList" },
             // RouletteScene
+            { "RouletteResultModal.goldText", "in=goldContainer" },
+            { "RouletteMain.rouletteButtonList", "3" }, { "RouletteMain.betPriceList", "values=100,500,2000" },
             // ShopScene
-            { "ShopMain.gamblingButtonList", "3" }, { "ShopMain.gamblingButtonBlueprintList", "3" },
+            { "ShopMain.gamblingButtonList", "3 in=gamblingContainer" }, { "ShopMain.gamblingButtonBlueprintList", "3 in=gamblingContainer" },
+            { "ShopMain.itemsInShop", "8 inactive in=itemToSellContainer" }, { "ShopMain.sellMultipleItemModal", "inactive" },
+            { "ItemObject.numberLabel", "in=numberContainer" }, { "ItemObject.numberLabelForDrop", "in=numberContainerForDrop" },
             // SkinScene
+            { "SkinMain.characterFaceList", "10" }, { "SkinMain.characterBackgroundList", "10" },
             // EquipmentScene, CraftScene, DungeonCreationScene
+            { "EquipmentMain.equippedSlotList", "8" }, { "MonsterEditionPanel.monsterSlotList", "6" },
+            { "MonsterEditionPanel.itemBeingDragged", "none" },
             // CreditsScene, DemoLanguageSelection
+            // FriendsMain (no scene loads it by name)
+            { "FriendsMain.historyRow", "inactive" },
         };
 
         static Dictionary<FieldInfo, HashSet<Type>> asked;
@@ -62,6 +84,7 @@ namespace Host
             var camera = new GameObject("Main Camera") { tag = "MainCamera" };
             camera.AddComponent<Camera>();
             new GameObject("EventSystem").AddComponent<EventSystem>();
+            new GameObject("Canvas").AddComponent<Canvas>();
             string[] classes;
             if (!GameHost.Scenes.TryGetValue(scene, out classes)) classes = new string[0];
             var roots = new List<GameObject>();
@@ -130,6 +153,8 @@ namespace Host
                 string[] hint = Hint(c.GetType(), f).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 if (hint.Contains("none")) continue;
                 object current = f.GetValue(c);
+                object holder = hint.Where(w => w.StartsWith("in=")).Select(w => Fields(c.GetType()).First(x => x.Name == w.Substring(3)).GetValue(c)).FirstOrDefault();
+                GameObject parent = holder as GameObject ?? (holder as Component)?.gameObject ?? c.gameObject;
                 string values = hint.Where(w => w.StartsWith("values=")).Select(w => w.Substring(7)).FirstOrDefault();
                 if (values != null)
                 {
@@ -145,14 +170,16 @@ namespace Host
                 {
                     if (current != null && !(current is UnityEngine.Object o && !o)) continue;
                     Component existing = typeof(Component).IsAssignableFrom(ft) ? path.FirstOrDefault(ft.IsInstanceOfType) : null;
-                    f.SetValue(c, existing != null ? existing : Make(c.gameObject, f, f.Name, ft, hint, path, depth));
+                    f.SetValue(c, existing != null ? existing : Make(parent, f, f.Name, ft, hint, path, depth));
+                    foreach (string w in hint.Where(w => w.StartsWith("adopt=")))
+                        foreach (Component e in (IList)Fields(c.GetType()).First(x => x.Name == w.Substring(6)).GetValue(c)) e.transform.SetParent(((Component)f.GetValue(c)).transform, false);
                 }
                 else if (element != null && IsObject(element))
                 {
                     if (current is ICollection coll && coll.Count > 0) continue;
                     int count = hint.Select(w => int.TryParse(w, out int n) ? n : -1).Where(n => n >= 0).DefaultIfEmpty(Indexed(f)).First();
                     var items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
-                    for (int i = 0; i < count; i++) items.Add(Make(c.gameObject, f, f.Name + i, element, hint, path, depth));
+                    for (int i = 0; i < count; i++) items.Add(Make(parent, f, f.Name + i, element, hint, path, depth));
                     if (ft.IsArray)
                     {
                         Array array = Array.CreateInstance(element, count);
@@ -202,6 +229,11 @@ namespace Host
                     child.transform.SetParent(go.transform, false);
                     foreach (string t in children[1].Split(',')) Fill(child.AddComponent(FindType(t)), path, depth + 1);
                 }
+            foreach (string[] click in hint.Where(w => w.StartsWith("click=")).Select(w => w.Substring(6).Split(':')))
+            {
+                MethodInfo m = FindType(click[0].Substring(0, click[0].LastIndexOf('.'))).GetMethod(click[0].Substring(click[0].LastIndexOf('.') + 1), new[] { typeof(string) });
+                go.GetComponent<Button>().onClick.AddListener(() => m.Invoke(null, new object[] { click[1] }));
+            }
             if (type == typeof(GameObject)) return go;
             return go.GetComponent(type);
         }

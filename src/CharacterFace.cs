@@ -32,6 +32,8 @@ public class CharacterFace : MonoBehaviour {
     public void Load() {
         myWarrior = null;
         myWarrior = TeamService.GetWarriorOfClass(characterIndex);
+        locked = myWarrior == null;
+        lockChara.SetActive(locked);
         string spriteName;
         if (myWarrior != null) {
             // The face comes from the warrior's own class id and current skin, not from

@@ -21,6 +21,7 @@ public class CraftMain : SceneWithBack
         PlayerModel.Instance.craftMain = this;
         craftSuccessModal.gameObject.SetActive(false);
         selectedRecipeContainer.hideRecipe();
+        selectedRecipeContainer.loadedRecipeObject.itemInSceneType = ItemInScene.CRAFT;
         foreach (Crafter crafter in GameModel.Instance.crafterList)
         {
             foreach (Recipe recipe in crafter.recipeList)
@@ -39,7 +40,6 @@ public class CraftMain : SceneWithBack
     {
         selectedRecipe = recipe;
         selectedRecipeContainer.loadRecipe(recipe);
-        craftItemDetail.gameObject.SetActive(true);
         craftItemDetail.loadForItem(GameModel.Instance.getItem(recipe.craftResult.itemId), ItemInScene.CRAFT, null);
         Debug.Log("recipe " + recipe.id + " selected, can craft : " + CraftService.canCraft(recipe));
     }

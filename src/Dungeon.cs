@@ -55,6 +55,6 @@ public class Dungeon
 
     public override string ToString()
     {
-        return "dungeon theme " + theme + " : " + roomList.Count + " rooms, " + getNumberOfGroups() + " groups, threat " + getThreat() + ", " + getNumberOfTraps() + " traps";
+        return "dungeon theme " + theme + " level " + level + " : " + roomList.Count + " rooms, " + getNumberOfGroups() + " groups, threat " + getThreat() + ", " + getNumberOfTraps() + " traps";
     }
 }

@@ -20,12 +20,18 @@ public class EquipmentMain : SceneWithBack
     public List<ItemObjectOnChar> equippedSlotList;
     public Text warriorNameText;
     public Text statsText;
+    public CharacterPortrait characterPortrait;
 
     void Start()
     {
         PlayerModel.Instance.currentScene = "EquipmentScene";
         PlayerModel.Instance.equipmentMain = this;
         itemObjectOnCharList = equippedSlotList;
+        // one slot per place, WEAPON to RING
+        for (int i = 0; i < equippedSlotList.Count; i++)
+        {
+            equippedSlotList[i].place = (Place)(i + 1);
+        }
         selectedItem = null;
         draggedItem = null;
         selectWarrior(0);
@@ -54,7 +60,8 @@ public class EquipmentMain : SceneWithBack
             }
         }
         warriorNameText.text = Strings.Get("char_" + selectedWarrior.classeId) + " " + Strings.Get("LEVEL") + " " + selectedWarrior.level;
-        statsText.text = "life " + selectedWarrior.life + "/" + selectedWarrior.maxLife + " mana " + selectedWarrior.mana + "/" + selectedWarrior.maxMana + " stamina " + selectedWarrior.stamina + "/" + selectedWarrior.maxStamina;
+        statsText.text = "life " + selectedWarrior.life + "/" + selectedWarrior.maxLife + " mana " + selectedWarrior.mana + "/" + selectedWarrior.maxMana + " stamina " + selectedWarrior.stamina + "/" + selectedWarrior.maxStamina
+            + " damage " + selectedWarrior.damage + " magicDamage " + selectedWarrior.magicDamage + " armor " + selectedWarrior.armor + " magicArmor " + selectedWarrior.magicArmor + " block " + selectedWarrior.block;
     }
 
     public void equip(Place place)

@@ -24,7 +24,9 @@ public class FeedbackService : AbstractService
     {
         // Credentials are filled at encode time, so they are the ones current when the request is
         // sent.
-        this.feedbackRequest.fillWithOnlineProfile(PlayerModel.Instance.player.onlineProfile);
+        // A player without an online profile sends empty credentials.
+        if (PlayerModel.Instance.player.onlineProfile != null)
+            this.feedbackRequest.fillWithOnlineProfile(PlayerModel.Instance.player.onlineProfile);
 
         Debug.Log("push feedback for device : " + this.feedbackRequest.deviceId);
 

@@ -1093,7 +1093,7 @@ public class FightMain : SceneWithHelpWindow {
 
     /// <summary>
     /// Characters are checked first, so when both sides are empty the result is game over. Every
-    /// call that returns true schedules its window again.
+    /// call that returns true schedules its window again; only the first one opens.
     /// </summary>
     public bool checkIfFightIsFinished()
     {
@@ -1150,6 +1150,8 @@ public class FightMain : SceneWithHelpWindow {
     /// Clearing dungeonInProgress and saving means the run cannot be resumed after a defeat.
     /// </summary>
     public void displayGameOverWindow() {
+        if (fightIsOver) return;
+        fightIsOver = true;
         MusicHelper.Instance.stop();
         gameOverWindow.SetActive(true);
         gameOverWindow.GetComponent<GameOverWindow>().beginShading();
@@ -1236,6 +1238,8 @@ public class FightMain : SceneWithHelpWindow {
     /// </summary>
     public void displayYouWinFightWindow() {
 
+        if (fightIsOver) return;
+        fightIsOver = true;
         SoundHelper.Instance.play("fight/end_fight");
         Room room = DungeonModel.Instance.getCurrentRoom();
         if (room.group != null)

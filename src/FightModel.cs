@@ -24,8 +24,11 @@ public class FightModel
     public int currentTurnIndex;
     public int turnCycleNumber;
     public bool emptyFight;
-    public Group monsterGroup;
-    public FightEventType fightEventType = FightEventType.NONE;
+    // set by the exploration before it loads the fight; unset, the group and event of the room the team is in
+    public Group group;
+    public FightEventType? eventType;
+    public Group monsterGroup { get { return group ?? DungeonModel.Instance.getCurrentRoom().group; } set { group = value; } }
+    public FightEventType fightEventType { get { return eventType ?? DungeonModel.Instance.getCurrentRoom().fightEventType; } set { eventType = value; } }
     public int damagePercentOnMonsterGroup;
     public bool showAllLifeBar;
 }

@@ -30,6 +30,7 @@ public class FlagObject : MonoBehaviour
         this.questFinished = questFinished;
         doneMark.SetActive(questFinished != null);
         resultText.text = questFinished != null && quest != null && quest.isManor() ? questFinished.pourcentAchieved + "%" : "";
+        Debug.Log("flag of quest " + quest.number + (questFinished != null ? " done " + resultText.text : ""));
     }
 
     public void OnMouseDown()

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class FriendsMain : MonoBehaviour
 {
-    public Transform historyContainer;
+    public GameObject historyContainer;
     public FriendMatchHistoryPrefab historyRow;
 
     private FriendMatchHistoryService historyService;
@@ -24,7 +24,7 @@ public class FriendsMain : MonoBehaviour
         foreach (FriendMatchResult result in JsonMapper.ToObject<List<FriendMatchResult>>(historyService.response))
         {
             GameObject row = (GameObject)Instantiate(historyRow.gameObject);
-            row.transform.SetParent(historyContainer);
+            row.transform.SetParent(historyContainer.transform);
             row.SetActive(true);
             row.GetComponent<FriendMatchHistoryPrefab>().load(result);
         }

@@ -16,7 +16,7 @@ public class LevelDesignTestHelper
         return team;
     }
 
-    // every class at level 10: six in the team, the others on the bench
+    // every class at level 10: five in the team (the fight has hero slots 0 to 4), the others on the bench
     public static void fullTeamDemoDungeonBuilder()
     {
         PlayerModel model = PlayerModel.Instance;
@@ -24,9 +24,9 @@ public class LevelDesignTestHelper
         model.bench.warriorList.Clear();
         for (int classeId = 0; classeId < GameModel.Instance.classeList.Count; classeId++)
         {
-            if (classeId < 6)
+            if (classeId < 5)
             {
-                model.team.warriorList.Add(TeamService.newWarrior(classeId, 10, classeId + 1));
+                model.team.warriorList.Add(TeamService.newWarrior(classeId, 10, classeId));
             }
             else
             {

@@ -2,12 +2,14 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One floor of a manor: floor f opens once the manor is achieved to (f-1)*20 percent.
+/// One floor of a manor: each floor is a fifth of the manor, so floor f opens once the manor is
+/// achieved to (f-1)*20 percent and shows its own share of that progress.
 /// </summary>
 public class ManorFloorLevel : ButtonMenuSelectable
 {
     public Image floorImage;
     public Text floorText;
+    public Text percentText;
     public GameObject lockContainer;
     public Button enterButton;
 
@@ -19,6 +21,7 @@ public class ManorFloorLevel : ButtonMenuSelectable
         this.floor = floor;
         floorImage.sprite = Resources.Load<Sprite>("sprites/campaign/manor/floors/theme_" + theme + "/Floor" + floor);
         floorText.text = Strings.Get("FLOOR") + " " + floor;
+        percentText.text = Mathf.Clamp((pourcentAchieved - (floor - 1) * 20) * 5, 0, 100) + "%";
         isLocked = pourcentAchieved < (floor - 1) * 20;
         lockContainer.SetActive(isLocked);
         enterButton.gameObject.SetActive(!isLocked);

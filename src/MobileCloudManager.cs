@@ -105,6 +105,7 @@ public class MobileCloudManager {
 			{
 				var cloudSave = JsonMapper.ToObject<CloudSave>(res.Snapshot.stringData);
 				CheckIfCloudSaveBetter(cloudSave);
+				InvokeCallback();
 			}
 			catch(Exception e)
 			{

@@ -33,5 +33,6 @@ public class MonsterEditionPanel : MonoBehaviour
             slot.load(found);
         }
         itemBeingDragged = null;
+        Debug.Log("room " + (room != null ? room.roomId : -1) + " monsters : " + (room != null && room.group != null ? string.Join(", ", room.group.monsterInPositionList.ConvertAll(m => m.monsterId + "@" + m.pos)) : ""));
     }
 }

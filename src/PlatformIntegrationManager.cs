@@ -50,6 +50,8 @@ public class PlatformIntegrationManager
                             Debug.LogError("not managed platform (or console in editor)");
                             PlatformIntegrationManager.instance.platformService = new DemoPlatformServices();
                         }
+                        else if (DevUtils.isPS4())
+                            PlatformIntegrationManager.instance.platformService = new PlaystationPlatformServices();
                     }
                     else
                     {

@@ -25,7 +25,8 @@ public class Player : LocalDataObject
     public SkinManager skinManager = new SkinManager();
     // legacy currency, turned into blueprints (item 1058) at start-up
     public int architectContract;
-    public bool isOnHackedVersion;
+    // a copy that must check its licence counts as hacked until the licence server allows it
+    public bool isOnHackedVersion = DevUtils.NEED_CHECK_LICENCE;
     public DateTime lastSaveDatetime = DateTime.Now;
     // the shop has a new stock the player has not seen
     public bool needRefreshShop;

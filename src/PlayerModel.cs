@@ -56,7 +56,7 @@ public class PlayerModel
                 instance.settings = new Settings();
                 try
                 {
-                    instance.Load();
+                    instance.LoadLocal();
                 }
                 catch (Exception e)
                 {
@@ -67,8 +67,20 @@ public class PlayerModel
         }
     }
 
-    // reads the local save (an exception when a part can't be read); no save starts a new game
+    // the local save, then on mobile the cloud save; only the Android answers call the splash back
+    // (MobileCloudManager.InvokeCallback), so only Android waits for it
     public void Load()
+    {
+        LoadLocal();
+        if (DevUtils.isMobile())
+        {
+            waitingAsyncLoad = DevUtils.isAndroid();
+            MobileCloudManager.LoadFromCloud();
+        }
+    }
+
+    // reads the local save (an exception when a part can't be read); no save starts a new game
+    void LoadLocal()
     {
         if (!File.Exists(LocalDataObject.GetPath("player.json")))
         {
@@ -85,11 +97,6 @@ public class PlayerModel
         builderInformations = LocalDataObject.LoadObject<BuilderInformations>("builder.json") ?? new BuilderInformations();
         dungeonInProgress = LocalDataObject.LoadObject<DungeonInProgress>("dungeonInProgress.json") ?? new DungeonInProgress();
         Debug.Log("local save loaded : " + team.warriorList.Count + " hero(es), " + player.gold + " gold");
-        if (DevUtils.isMobile())
-        {
-            waitingAsyncLoad = true;
-            MobileCloudManager.LoadFromCloud();
-        }
     }
 
     // the PS4 save is read by the platform; after runs once it is loaded
@@ -97,6 +104,8 @@ public class PlayerModel
     {
         delegateAfterLoad = after;
         waitingAsyncLoad = true;
+        // no PS4 save yet (a first start): the local game goes on
+        Sony.PS4.SavedGame.SaveLoad.OnLoadNoData += msg => { waitingAsyncLoad = false; after(); };
         PlatformIntegrationManager.Instance.platformService.ReadFromFile(DevUtils.DR_CLOUD_SAVE_NAME, null);
     }
 
@@ -141,6 +150,11 @@ public class PlayerModel
         {
             File.WriteAllText(LocalDataObject.GetPath(BACKUP_FILE), JsonMapper.ToJson(GetCloudSave()));
         }
+        // the platform's copy: PS4 save data, the web player's PlayFab data, the mobile cloud save
+        if (DevUtils.isPS4() && !Application.isEditor) PlaystationPlatformServices.SaveAll();
+        else if (DevUtils.isWeb()) PlatformIntegrationManager.Instance.platformService.SaveInCloud(null, DevUtils.DR_CLOUD_SAVE_NAME);
+        else if (DevUtils.isAndroid()) MobileCloudManager.SaveInCloudAndroid();
+        else if (DevUtils.isIOS()) MobileCloudManager.SaveOnIOS();
     }
 
     // a backup that can be read, with a player and at least one hero

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// One room of a dungeon: its grid cell, the rooms its doors lead to (by id), its monster group
-/// (null when empty) and its trap (0 when none).
+/// (null when empty), its trap (0 when none) and the event of its fight.
 /// </summary>
 public class Room
 {
@@ -12,6 +12,7 @@ public class Room
     public List<int> linkedRoomIdList = new List<int>();
     public Group group;
     public int trap;
+    public FightEventType fightEventType;
 
     public Group getMonsterGroup()
     {

@@ -42,6 +42,7 @@ public class RouletteButton : MonoBehaviour
             rouletteMain.DisplayInformation(Strings.Get("NOT_ENOUGHT_GOLD"), 3f);
             return;
         }
+        Debug.Log("bet " + price + " of " + PlayerModel.Instance.player.gold + " gold");
         rouletteMain.Bet(price, betLevel);
     }
 }

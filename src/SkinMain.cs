@@ -195,7 +195,7 @@ public class SkinMain : SceneWithBack
 		{
 			unlockAllSkinButton.interactable = !PlayerModel.Instance.player.GetSkinManager().hasUnlockAllSkin;
 		}
-		else if (DevUtils.numberOfDLCReleased == 2)
+		else if (DevUtils.numberOfDLCReleased >= 2)
 		{
 			unlockPack1Button.interactable = !PlayerModel.Instance.player.GetSkinManager().hasUnlockAllSkin;
 			unlockPack2Button.interactable = !PlayerModel.Instance.player.GetSkinManager().hasUnlockedPack2;

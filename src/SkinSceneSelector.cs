@@ -141,6 +141,7 @@ public class SkinSceneSelector : MonoBehaviour
         else
         {
             selectedWarrior.skin = skin;
+            PlayerModel.Instance.saveAll();
             if (PlayerModel.Instance.equipmentMain != null && PlayerModel.Instance.equipmentMain.skinSelectorPanel != null)
                 PlayerModel.Instance.equipmentMain.skinSelectorPanel.Hide();
 

@@ -18,6 +18,7 @@ public class TeamLoader : MonoBehaviour
             if (i < warriorList.Count)
             {
                 faceList[i].sprite = SpriteCacheGetter.GetSpriteCache().GetSprite(warriorList[i].getFaceName());
+                Debug.Log("team face " + i + " : " + warriorList[i].getFaceName());
             }
         }
     }

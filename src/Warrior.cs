@@ -202,6 +202,7 @@ public class Warrior : ObjectWithCaract {
         stamina = maxStamina;
         effectManager.removeAll();
         refreshEffectsLinkedToPositionOrForm();
+        RefreshStats();
     }
 
     // permet de voir si l'utilisateur peut équiper l'item

@@ -47,7 +47,7 @@ public class WebPlatformServices : IPlatformServices {
         // CreateAccount makes the first call create the account for this custom id, so the login
         // works on a fresh backend.
         var request = new LoginWithCustomIDRequest { 
-                CustomId = "GettingStartedGuide", CreateAccount = true };
+                CustomId = UUIDGenerator.GetUniqueID(), CreateAccount = true };
         PlayFabClientAPI.LoginWithCustomID(request, OnLoginSuccess, OnLoginFailure);
         Debug.Log("end logging");
     }

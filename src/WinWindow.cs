@@ -51,7 +51,7 @@ public class WinWindow : MonoBehaviour
             InventoryService.AddNumberOfItem(drop.itemId, drop.number);
         }
         DungeonModel.Instance.getCurrentRoom().group = null;
-        FightModel.Instance.fightEventType = FightEventType.NONE;
+        FightModel.Instance.eventType = null;
         FightModel.Instance.damagePercentOnMonsterGroup = 0;
         FightModel.Instance.turnCycleNumber = 0;
         if (PlayerModel.Instance.dungeonInProgress.dungeon != null)

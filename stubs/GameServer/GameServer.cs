@@ -26,6 +26,8 @@ public static class GameServer
     public static readonly Dictionary<string, JsonData> Profiles = new Dictionary<string, JsonData>();
     public static readonly List<JsonData> Matches = new List<JsonData>();
     public static readonly List<JsonData> Results = new List<JsonData>();
+    /// <summary>Older clients (the request's version header) are answered ERROR_CLIENT_OUTDATED.</summary>
+    public static string MinimumVersion = "2.0";
 
     private static readonly object sync = new object();
     private static HttpListener listener;
@@ -99,7 +101,7 @@ public static class GameServer
             string answer;
             try
             {
-                answer = Handle(context.Request.Url.AbsolutePath, body, out status);
+                answer = Handle(context.Request.Url.AbsolutePath, body, out status, context.Request.Headers["version"]);
             }
             catch (Exception e)
             {
@@ -114,7 +116,7 @@ public static class GameServer
         }
     }
 
-    public static string Handle(string path, string body, out int status)
+    public static string Handle(string path, string body, out int status, string version = null)
     {
         lock (sync)
         {
@@ -131,6 +133,15 @@ public static class GameServer
                 return Error(400, "ERROR_BAD_REQUEST");
             }
             string me = Get(request, "deviceId");
+            if (version != null && new Version(version) < new Version(MinimumVersion))
+            {
+                return Error(426, "ERROR_CLIENT_OUTDATED");
+            }
+            // the friend matches belong to a player whose profile (dungeon) was saved
+            if (path.StartsWith("/friends/match_") && !Profiles.ContainsKey(me))
+            {
+                return Error(404, "ERROR_NO_DUNGEON_FOUND");
+            }
             switch (path)
             {
                 case "/feedback":

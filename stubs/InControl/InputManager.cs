@@ -25,6 +25,7 @@ namespace InControl
             set { active = value; }
         }
         public static bool EnableNativeInput;
+        public static void AttachDevice(InputDevice inputDevice) { devices.Add(inputDevice); active = inputDevice; }
     }
 
     public class InControlManager : MonoBehaviour

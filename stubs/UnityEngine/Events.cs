@@ -16,6 +16,8 @@ namespace UnityEngine.Events
         public int GetPersistentEventCount() { return 0; }
         public int ListenerCount { get { return listeners.Count; } }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+        // Instantiate gives each copy its own event (with the listeners set so far, as the editor's persistent calls).
+        internal UnityEvent Copy() { var copy = (UnityEvent)System.Activator.CreateInstance(GetType()); copy.listeners.AddRange(listeners); return copy; }
     }
     public class UnityEvent<T0>
     {

@@ -141,6 +141,7 @@ namespace UnityEngine
         static object Remap(object value, Dictionary<Object, Object> map)
         {
             if (value is Object o) return map.TryGetValue(o, out Object m) ? m : o;
+            if (value is Events.UnityEvent ev) return ev.Copy();
             if (value is Array a)
             {
                 Array copy = Array.CreateInstance(a.GetType().GetElementType(), a.Length);

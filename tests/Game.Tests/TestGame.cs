@@ -22,6 +22,7 @@ namespace Game.Tests
             EngineLoop.Reset();
             ResetStatics(typeof(AbstractService).Assembly);
             ResetStatics(typeof(GameServer).Assembly);
+            GameServer.Received.Clear(); GameServer.Profiles.Clear(); GameServer.Matches.Clear(); GameServer.Results.Clear();
             Application.systemLanguage = SystemLanguage.English;
             Environment.SetEnvironmentVariable("GAME_PLATFORM", null);
             DataDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
@@ -50,7 +51,13 @@ namespace Game.Tests
                 if (t.Namespace != null && t.Namespace.StartsWith("UnityEngine") || t == typeof(GameServer) || t.ContainsGenericParameters) continue;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!f.IsInitOnly && !f.IsLiteral) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+                if (t.TypeInitializer == null) continue;
+                // TypeInitializer.Invoke does nothing once the type is initialised: call the .cctor again from IL.
+                var cctor = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+                var il = cctor.GetILGenerator();
+                il.Emit(System.Reflection.Emit.OpCodes.Call, t.TypeInitializer);
+                il.Emit(System.Reflection.Emit.OpCodes.Ret);
+                cctor.Invoke(null, null);
             }
         }
     }
