@@ -25,7 +25,8 @@ namespace Host
         /// "values=a,b" (the entries of a list of numbers or strings), "adopt=listField" (the objects of that list field of
         /// the same component become its children, as rows under their menu), "in=field" (made under the object of that earlier
         /// field of the same component), "none" (left empty),
-        /// "click=Class.Method:arg" (the Button's OnClick calls that static method with that string);
+        /// "click=Class.Method:arg" (the Button's OnClick calls that static method with that string), "sprite=path" (the
+        /// Image's sprite at the start);
         /// "@Class" -> words for every object that holds a component of that class.</summary>
         public static readonly Dictionary<string, string> Hints = new Dictionary<string, string>
         {
@@ -56,6 +57,7 @@ namespace Host
             { "ItemObject.numberLabel", "in=numberContainer" }, { "ItemObject.numberLabelForDrop", "in=numberContainerForDrop" },
             // SkinScene
             { "SkinMain.characterFaceList", "10" }, { "SkinMain.characterBackgroundList", "10" },
+            { "SkinSceneSelector.skinImage", "sprite=sprites/fight/characters/char_0/char_0_walk_1" },
             // EquipmentScene, CraftScene, DungeonCreationScene
             { "EquipmentMain.equippedSlotList", "8" }, { "MonsterEditionPanel.monsterSlotList", "6" },
             { "MonsterEditionPanel.itemBeingDragged", "none" },
@@ -234,6 +236,7 @@ namespace Host
                 MethodInfo m = FindType(click[0].Substring(0, click[0].LastIndexOf('.'))).GetMethod(click[0].Substring(click[0].LastIndexOf('.') + 1), new[] { typeof(string) });
                 go.GetComponent<Button>().onClick.AddListener(() => m.Invoke(null, new object[] { click[1] }));
             }
+            foreach (string w in hint.Where(w => w.StartsWith("sprite="))) go.GetComponent<Image>().sprite = Resources.Load<Sprite>(w.Substring(7));
             if (type == typeof(GameObject)) return go;
             return go.GetComponent(type);
         }

@@ -15,7 +15,7 @@ namespace InControl
 
     public static class InputManager
     {
-        static readonly List<InputDevice> devices = new List<InputDevice>();
+        static List<InputDevice> devices = new List<InputDevice>();
         static InputDevice active;
 
         public static ReadOnlyCollection<InputDevice> Devices { get { return devices.AsReadOnly(); } }

@@ -23,12 +23,13 @@ namespace UnityEngine
             string key = type.Name + ":" + path;
             if (cache.TryGetValue(key, out Object found)) return found;
             Object asset = null;
-            if (type == typeof(Sprite)) asset = new Sprite { name = path };
-            else if (type == typeof(Texture2D) || type == typeof(Texture)) asset = new Texture2D(1, 1) { name = path };
-            else if (type == typeof(AudioClip)) asset = new AudioClip { name = path };
-            else if (type == typeof(Material)) asset = new Material { name = path };
-            else if (type == typeof(Font)) asset = new Font { name = path };
-            else if (type == typeof(RuntimeAnimatorController)) asset = new RuntimeAnimatorController { name = path };
+            string file = Path.GetFileName(path);
+            if (type == typeof(Sprite)) asset = new Sprite { name = file, path = path };
+            else if (type == typeof(Texture2D) || type == typeof(Texture)) asset = new Texture2D(1, 1) { name = file };
+            else if (type == typeof(AudioClip)) asset = new AudioClip { name = file };
+            else if (type == typeof(Material)) asset = new Material { name = file };
+            else if (type == typeof(Font)) asset = new Font { name = file };
+            else if (type == typeof(RuntimeAnimatorController)) asset = new RuntimeAnimatorController { name = file };
             else
             {
                 string prefab = type.IsAssignableFrom(typeof(GameObject)) ? FileFor(path, ".prefab") : null;
@@ -101,6 +102,8 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
+        /// <summary>Where Resources loaded this blank sprite from (its name is the file's, as in Unity).</summary>
+        public string path;
         public Texture2D texture = new Texture2D(1, 1);
         public Rect rect = new Rect(0, 0, 1, 1);
         public Rect textureRect { get { return rect; } }

@@ -92,7 +92,7 @@ namespace Game.Tests
             Assert.Contains(GameServer.Received, r => r.path == "/friends/list" && r.body.Contains("\"deviceId\":\"me\""));
             Assert.NotNull(OnlineModel.Instance.GetFriendListInCache());
             Assert.True(bar.shopButton.gameObject.activeSelf && bar.workshopButton.gameObject.activeSelf);
-            Assert.Equal("sprites/faces/char_0_face", bar.faceList[0].sprite.name);
+            Assert.Equal("sprites/faces/char_0_face", bar.faceList[0].sprite.path);
             Assert.False(bar.faceList[1].gameObject.activeSelf);
         }
 

@@ -102,7 +102,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "Victory", "Defeat", "Draw" }, rows.Select(r => r.victoryOrLose.text));
             Assert.Equal(new[] { Color.green, ColorsUtil.redColor, ColorsUtil.darkOrangeText }, rows.Select(r => r.victoryOrLose.color));
             Assert.All(rows, r => Assert.Equal("against Bob", r.ennemy.text));
-            Assert.Equal("sprites/icons/icon2", rows[0].iconPlayer.sprite.name);
+            Assert.Equal("sprites/icons/icon2", rows[0].iconPlayer.sprite.path);
         }
 
         [Fact]

@@ -55,7 +55,7 @@ namespace Game.Tests
             SkinMain skins = Open();
             Cards(skins)[1].ClickOnImage();
             Assert.Equal(1, SavedWarrior(0).skin);
-            Assert.Equal("sprites/faces/skin_1/char_0_face", skins.characterFaceList[0].face.sprite.name);
+            Assert.Equal("sprites/faces/skin_1/char_0_face", skins.characterFaceList[0].face.sprite.path);
             Assert.True(Cards(skins)[1].borderSelected.activeSelf);
             Assert.False(Cards(skins)[0].borderSelected.activeSelf);
         }

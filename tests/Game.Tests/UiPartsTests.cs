@@ -122,7 +122,7 @@ namespace Game.Tests
             button.load("icon3", "sprites/icons/icon3", picker);
             button.clickOnIt();
             Assert.Equal("icon3 sprites/icons/icon3", picker.picked);
-            Assert.Equal("sprites/icons/icon3", button.GetComponent<Image>().sprite.name);
+            Assert.Equal("sprites/icons/icon3", button.GetComponent<Image>().sprite.path);
             button.load("sprites/icons/icon4", picker);
             button.clickOnIt();
             Assert.Equal("sprites/icons/icon4 sprites/icons/icon4", picker.picked);
