@@ -22,16 +22,6 @@ public class AndroidPlatformServices : IPlatformServices
         return DevUtils.IS_F2P ? "ANDROID_FREE" : "ANDROID";
     }
 
-    public bool hasBoughtTheGame()
-    {
-        return false;
-    }
-
-    public void openTheReviewWindow()
-    {
-        Application.OpenURL("market://details?id=" + Application.identifier);
-    }
-
     public void RefreshAndCheckStatut()
     {
         if (!IsConnected())
@@ -59,19 +49,9 @@ public class AndroidPlatformServices : IPlatformServices
         callback.success(playerInfos);
     }
 
-    public Sprite GetPlayerIcon(string platformId)
-    {
-        return null;
-    }
-
     public void GetFriendList(PlayerFriendListCallback callback)
     {
         callback.success(new List<PlatformFriend>());
-    }
-
-    public void GetGameStat(string gameStat, GetGameStatCallback callback)
-    {
-        callback.success(PlayerModel.Instance.player.GetProgressionOfAchievement("DR_" + gameStat));
     }
 
     public void SetGameStat(string gameStat, int value, SetGameStatCallback callback)
@@ -129,14 +109,6 @@ public class AndroidPlatformServices : IPlatformServices
         }
     }
 
-    /// <summary>
-    /// The saved game is read asynchronously by MobileCloudManager.LoadFromCloud; nothing is returned here.
-    /// </summary>
-    public string LoadFromCloud(string fileName)
-    {
-        return string.Empty;
-    }
-
     public void SaveInCloud(string data, string fileName)
     {
         MobileCloudManager.SaveInCloudAndroid();
@@ -147,51 +119,4 @@ public class AndroidPlatformServices : IPlatformServices
         return string.Empty;
     }
 
-    public void SaveInFile(string json, string fileName, StorageCallback storageCallback)
-    {
-    }
-
-    public void CreateItem(CreateItemCallback callback)
-    {
-    }
-
-    public void UpdateItem(UpdateItemCallback callback, ulong itemId, string patchNotes, string content, string preview, string title, string description, List<string> tagList, string language)
-    {
-    }
-
-    public void QueryItems(UpdateItemCallback callback)
-    {
-    }
-
-    public List<ulong> GetItemsSubscribed()
-    {
-        return new List<ulong>();
-    }
-
-    public InstallInfos GetInstallInfosForItem(ulong itemId)
-    {
-        return new InstallInfos();
-    }
-
-    public void VoteForItem(ulong itemId, bool voteUp)
-    {
-    }
-
-    public void GetVoteForItem(ulong itemId, GetUserVoteCallback callback)
-    {
-    }
-
-    public void InvitePeopleOnFacebook()
-    {
-    }
-
-    public bool IsScreenshotAvailableOnSocialNetwork(SocialNetworkType socialNetwork)
-    {
-        return false;
-    }
-
-    public void ShareOnSocialNetwork(SocialNetworkType socialNetwork, string text, string url, Texture2D texture)
-    {
-        Debug.Log("share on : " + socialNetwork);
-    }
 }

@@ -16,16 +16,6 @@ public class DemoPlatformServices : IPlatformServices
         return DevUtils.IS_DRM_FREE ? "DRM FREE" : "DEMO";
     }
 
-    public bool hasBoughtTheGame()
-    {
-        return false;
-    }
-
-    public void openTheReviewWindow()
-    {
-        Application.OpenURL("https://store.steampowered.com/recommended/recommendgame/429620");
-    }
-
     public void RefreshAndCheckStatut()
     {
     }
@@ -38,19 +28,9 @@ public class DemoPlatformServices : IPlatformServices
         callback.success(playerInfos);
     }
 
-    public Sprite GetPlayerIcon(string platformId)
-    {
-        return null;
-    }
-
     public void GetFriendList(PlayerFriendListCallback callback)
     {
         callback.success(new List<PlatformFriend>());
-    }
-
-    public void GetGameStat(string gameStat, GetGameStatCallback callback)
-    {
-        callback.success(PlayerModel.Instance.player.GetProgressionOfAchievement("DR_" + gameStat));
     }
 
     public void SetGameStat(string gameStat, int value, SetGameStatCallback callback)
@@ -76,11 +56,6 @@ public class DemoPlatformServices : IPlatformServices
     {
     }
 
-    public string LoadFromCloud(string fileName)
-    {
-        return string.Empty;
-    }
-
     public void SaveInCloud(string data, string fileName)
     {
     }
@@ -90,51 +65,4 @@ public class DemoPlatformServices : IPlatformServices
         return string.Empty;
     }
 
-    public void SaveInFile(string json, string fileName, StorageCallback storageCallback)
-    {
-    }
-
-    public void CreateItem(CreateItemCallback callback)
-    {
-    }
-
-    public void UpdateItem(UpdateItemCallback callback, ulong itemId, string patchNotes, string content, string preview, string title, string description, List<string> tagList, string language)
-    {
-    }
-
-    public void QueryItems(UpdateItemCallback callback)
-    {
-    }
-
-    public List<ulong> GetItemsSubscribed()
-    {
-        return new List<ulong>();
-    }
-
-    public InstallInfos GetInstallInfosForItem(ulong itemId)
-    {
-        return new InstallInfos();
-    }
-
-    public void VoteForItem(ulong itemId, bool voteUp)
-    {
-    }
-
-    public void GetVoteForItem(ulong itemId, GetUserVoteCallback callback)
-    {
-    }
-
-    public void InvitePeopleOnFacebook()
-    {
-    }
-
-    public bool IsScreenshotAvailableOnSocialNetwork(SocialNetworkType socialNetwork)
-    {
-        return false;
-    }
-
-    public void ShareOnSocialNetwork(SocialNetworkType socialNetwork, string text, string url, Texture2D texture)
-    {
-        Debug.Log("demo share on : " + socialNetwork);
-    }
 }

@@ -23,16 +23,6 @@ public class SteamPlatformServices : IPlatformServices
         return "STEAM";
     }
 
-    public bool hasBoughtTheGame()
-    {
-        return SteamManager.Initialized && SteamApps.BIsSubscribed();
-    }
-
-    public void openTheReviewWindow()
-    {
-        OpenPage("https://store.steampowered.com/recommended/recommendgame/" + OwnershipChecker.APP_ID);
-    }
-
     private void OpenPage(string url)
     {
         if (SteamManager.Initialized)
@@ -68,11 +58,6 @@ public class SteamPlatformServices : IPlatformServices
         callback.success(playerInfos);
     }
 
-    public Sprite GetPlayerIcon(string platformId)
-    {
-        return null;
-    }
-
     public void GetFriendList(PlayerFriendListCallback callback)
     {
         if (!SteamManager.Initialized)
@@ -91,19 +76,6 @@ public class SteamPlatformServices : IPlatformServices
             friends.Add(friend);
         }
         callback.success(friends);
-    }
-
-    public void GetGameStat(string gameStat, GetGameStatCallback callback)
-    {
-        int value;
-        if (SteamManager.Initialized && SteamUserStats.GetStat(gameStat, out value))
-        {
-            callback.success(value);
-        }
-        else
-        {
-            callback.error("can't read stat " + gameStat);
-        }
     }
 
     public void SetGameStat(string gameStat, int value, SetGameStatCallback callback)
@@ -198,60 +170,4 @@ public class SteamPlatformServices : IPlatformServices
         return json;
     }
 
-    public void SaveInFile(string json, string fileName, StorageCallback storageCallback)
-    {
-        byte[] bytes = Encoding.UTF8.GetBytes(json);
-        if (SteamManager.Initialized && SteamRemoteStorage.FileWrite(fileName, bytes, bytes.Length))
-        {
-            storageCallback.success();
-        }
-        else if (storageCallback.error != null)
-        {
-            storageCallback.error();
-        }
-    }
-
-    public void CreateItem(CreateItemCallback callback)
-    {
-    }
-
-    public void UpdateItem(UpdateItemCallback callback, ulong itemId, string patchNotes, string content, string preview, string title, string description, List<string> tagList, string language)
-    {
-    }
-
-    public void QueryItems(UpdateItemCallback callback)
-    {
-    }
-
-    public List<ulong> GetItemsSubscribed()
-    {
-        return new List<ulong>();
-    }
-
-    public InstallInfos GetInstallInfosForItem(ulong itemId)
-    {
-        return new InstallInfos();
-    }
-
-    public void VoteForItem(ulong itemId, bool voteUp)
-    {
-    }
-
-    public void GetVoteForItem(ulong itemId, GetUserVoteCallback callback)
-    {
-    }
-
-    public void InvitePeopleOnFacebook()
-    {
-    }
-
-    public bool IsScreenshotAvailableOnSocialNetwork(SocialNetworkType socialNetwork)
-    {
-        return false;
-    }
-
-    public void ShareOnSocialNetwork(SocialNetworkType socialNetwork, string text, string url, Texture2D texture)
-    {
-        Debug.Log("share on : " + socialNetwork);
-    }
 }
