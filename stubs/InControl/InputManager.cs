@@ -30,7 +30,6 @@ namespace InControl
 
     public class InControlManager : MonoBehaviour
     {
-        public bool logDebugInfo;
         public bool enableNativeInput;
 
         void OnEnable() { InputManager.EnableNativeInput = enableNativeInput; }

@@ -21,7 +21,6 @@ namespace SA.Common.Pattern
                 return instance;
             }
         }
-        public static bool HasInstance { get { return instance != null; } }
     }
 }
 
@@ -41,6 +40,5 @@ namespace SA.Common.Models
         public Result() { }
         public Result(Error error) { Error = error; }
         public bool IsSucceeded { get { return Error == null; } }
-        public bool IsFailed { get { return Error != null; } }
     }
 }

@@ -96,11 +96,6 @@ public class ISN_GameSaves : Singleton<ISN_GameSaves>
     }
 }
 
-public static class IOSNativeUtility
-{
-    public static void RedirectToAppStoreRatingPage() { Debug.Log("[iOS] App Store rating page"); }
-}
-
 public static class IOSNativePopUpManager
 {
     public static void showMessage(string title, string message) { Debug.Log("[iOS pop-up] " + title + ": " + message); }

@@ -29,10 +29,4 @@ namespace Steamworks
             Debug.Log("[Steam] overlay to web page " + pchURL);
         }
     }
-
-    public static class SteamApps
-    {
-        // Ownership is never granted by the stand-in.
-        public static bool BIsSubscribed() { return false; }
-    }
 }

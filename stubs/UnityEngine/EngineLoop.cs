@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class EngineLoop
     {
-        internal class InvokeEntry { internal MonoBehaviour owner; internal string method; internal float at, repeat; }
+        internal class InvokeEntry { internal MonoBehaviour owner; internal string method; internal float at; }
 
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -28,7 +28,6 @@ namespace UnityEngine
         public static Action<string> SceneBuilder;
         /// <summary>Builds a prefab asset from its path and the component names of its file (set by the host).</summary>
         public static Func<string, string[], GameObject> PrefabBuilder;
-        public static bool InFrame { get; private set; }
 
         internal static IEnumerable<GameObject> SceneObjects()
         {
@@ -62,7 +61,7 @@ namespace UnityEngine
             try
             {
                 object result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg });
-                if (result is IEnumerator routine && mb.gameObject.activeInHierarchy) StartCoroutine(mb, routine).methodName = name;
+                if (result is IEnumerator routine && mb.gameObject.activeInHierarchy) StartCoroutine(mb, routine);
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
@@ -129,9 +128,9 @@ namespace UnityEngine
             c.destroyed = true;
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float delay)
         {
-            invokes.Add(new InvokeEntry { owner = owner, method = method, at = Time.time + Math.Max(0f, delay), repeat = repeat });
+            invokes.Add(new InvokeEntry { owner = owner, method = method, at = Time.time + Math.Max(0f, delay) });
         }
         internal static void Schedule(float delay, Action action) { scheduled.Add(new KeyValuePair<float, Action>(Time.time + delay, action)); }
 
@@ -169,7 +168,6 @@ namespace UnityEngine
         /// <summary>Runs one frame of 1/60 s of game time.</summary>
         public static void Frame()
         {
-            InFrame = true;
             Time.Advance();
             WaitForIO();
             foreach (MonoBehaviour mb in behaviours.ToList())
@@ -184,7 +182,7 @@ namespace UnityEngine
             foreach (InvokeEntry i in invokes.Where(i => i.at <= Time.time).OrderBy(i => i.at).ToList())
             {
                 if (!invokes.Contains(i)) continue;
-                if (i.repeat > 0f) i.at += i.repeat; else invokes.Remove(i);
+                invokes.Remove(i);
                 if (i.owner.destroyed) continue;
                 MethodInfo m = FindMethod(i.owner.GetType(), i.method, 0);
                 if (m == null) { Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called."); continue; }
@@ -195,7 +193,6 @@ namespace UnityEngine
                 if (!mb.destroyed && mb.started && mb.isActiveAndEnabled) Message(mb, "LateUpdate", null);
             RunCoroutines(true);
             Input.EndFrame();
-            InFrame = false;
             ApplyPending();
         }
         static void RunCoroutines(bool endOfFrame)
@@ -231,7 +228,6 @@ namespace UnityEngine
             activeScene = name;
             Console.WriteLine("[scene] " + name);
             if (SceneBuilder != null) SceneBuilder(name);
-            SceneManagement.SceneManager.RaiseLoaded();
         }
         internal static void RequestScene(string name) { pendingScene = name; }
 

@@ -11,14 +11,9 @@ namespace UnityEngine
         internal bool activeSelfValue = true;
         internal bool isAsset, dontDestroy;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool asset)
         {
             this.name = name;
@@ -32,7 +27,6 @@ namespace UnityEngine
         public bool activeSelf { get { return activeSelfValue; } }
         public bool activeInHierarchy { get { return !destroyed && activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         internal bool inScene { get { return !destroyed && !transform.root.gameObject.isAsset; } }
-        public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
 
         public void SetActive(bool value)
         {
@@ -42,7 +36,6 @@ namespace UnityEngine
             if (!inScene || before == activeInHierarchy) return;
             if (value) EngineLoop.Activate(this); else EngineLoop.Deactivate(this);
         }
-        public bool CompareTag(string t) { return tag == t; }
 
         internal void Attach(Component c)
         {
@@ -66,7 +59,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
-        public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed); }
         public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
@@ -93,9 +85,7 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
-        public void SendMessage(string methodName, object value) { foreach (Component c in components.ToList()) if (c is MonoBehaviour mb) EngineLoop.Message(mb, methodName, value); }
-        public void BroadcastMessage(string methodName) { foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>()) EngineLoop.Message(mb, methodName, null); }
+        public void SendMessage(string methodName) { foreach (Component c in components.ToList()) if (c is MonoBehaviour mb) EngineLoop.Message(mb, methodName, null); }
 
         public static GameObject Find(string name)
         {
@@ -106,8 +96,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
         public static GameObject[] FindGameObjectsWithTag(string tag) { return EngineLoop.SceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray(); }
     }
 }

@@ -43,7 +43,5 @@ namespace UnityEngine
             }
             w.WriteObjectEnd();
         }
-        public static T FromJson<T>(string json) { return JsonMapper.ToObject<T>(json); }
-        public static object FromJson(string json, Type type) { return typeof(JsonMapper).GetMethod("ToObject", new[] { typeof(string) }).MakeGenericMethod(type).Invoke(null, new object[] { json }); }
     }
 }
