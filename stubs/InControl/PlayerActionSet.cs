@@ -1,4 +1,4 @@
-// Stand-in for the InControl input library (PlayerActionSet, PlayerAction, PlayerTwoAxisAction, Key, InputControlType): keyboard bindings read UnityEngine.Input.
+// Stand-in for the InControl input library (PlayerActionSet, PlayerAction, PlayerTwoAxisAction, Key, InputControlType): bindings read UnityEngine.Input's keys and joystick buttons.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -12,7 +12,7 @@ namespace InControl
         public abstract bool WasReleased { get; }
     }
 
-    /// <summary>An action is held while one of its bound keys is held; control bindings need a gamepad, and none is attached.</summary>
+    /// <summary>An action is held while one of its bound keys is held, or, with a pad attached, one of its pad buttons.</summary>
     public class PlayerAction : OneAxisInputControl
     {
         public readonly string Name;
@@ -28,7 +28,14 @@ namespace InControl
         }
         public void AddDefaultBinding(InputControlType control) { controls.Add(control); }
 
-        bool Any(Func<KeyCode, bool> key) { return keys.Exists(k => key(k)); }
+        // An attached pad's buttons are Unity's joystick buttons, in the common layout: Action1-4, the bumpers, Back, Start.
+        static readonly InputControlType[] padButtons = { InputControlType.Action1, InputControlType.Action2, InputControlType.Action3,
+            InputControlType.Action4, InputControlType.LeftBumper, InputControlType.RightBumper, InputControlType.Back, InputControlType.Start };
+        bool Any(Func<KeyCode, bool> key)
+        {
+            return keys.Exists(k => key(k)) || InputManager.Devices.Count > 0
+                && controls.Exists(c => Array.IndexOf(padButtons, c) >= 0 && key(KeyCode.JoystickButton0 + Array.IndexOf(padButtons, c)));
+        }
 
         public override bool IsPressed { get { return Any(Input.GetKey); } }
         public override bool WasPressed { get { return Any(Input.GetKeyDown); } }

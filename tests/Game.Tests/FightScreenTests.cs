@@ -26,6 +26,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PadStartOpensThePauseMenuOnAHerosTurnAndTheHistoryClosesIt()
+        {
+            FightMain fight = Fights.Saved(Fights.Lich, team: Fights.Monk(), prepare: () => InControl.InputManager.AttachDevice(new InControl.InputDevice("Pad")));
+            Assert.False(fight.isInPause());
+            TestGame.Run("key JoystickButton7");
+            Assert.True(fight.isInPause());
+            TestGame.Run("call FightMain.openHistoryPanel");
+            Assert.False(fight.isInPause());
+        }
+
+        [Fact]
         public void HeroicDungeonLocksThePotions()
         {
             FightMain fight = Fights.Saved(Fights.Lich, run: ",\"isHeroic\":true");
