@@ -28,6 +28,11 @@ public class FriendMatchHistoryPrefab : MonoBehaviour {
         //Load image
         String friendId = matchResult.getYourFriendId(PlayerModel.Instance.player.onlineProfile.deviceId);
         Friend friend = OnlineModel.Instance.GetFriendInformationsFromID(friendId);
+        // An opponent no longer in the friend list hides the row, as for a pending match.
+        if (friend == null) {
+            this.gameObject.SetActive(false);
+            return;
+        }
 
         // Sprite path is built from the friend's icon name; a missing sprite falls back to icon1.
         Sprite profileSprite = Resources.Load<Sprite>("sprites/icons/" + friend.iconName);

@@ -108,11 +108,11 @@ public class FriendMatchRequestPrefab : ButtonMenuSelectable {
     }
 
     /// <summary>
-    /// Gamepad confirm only plays a visible selected row, so hidden rows for unknown friends cannot
-    /// be launched.
+    /// Gamepad confirm only plays a visible selected row on the player's turn, so hidden rows for
+    /// unknown friends and rows waiting for the friend cannot be launched.
     /// </summary>
     public override void validateAction() {
-        if (isSelected && this.gameObject.activeInHierarchy) {
+        if (isSelected && this.gameObject.activeInHierarchy && FriendMatchUtils.IsYourTurnToPlay(this.friendMatchRequest)) {
             PlayTurn();
         }
     }

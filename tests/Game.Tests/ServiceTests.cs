@@ -106,6 +106,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HistoryHidesAMatchAgainstAnExFriendAndShowsTheNextOnes()
+        {
+            Start();
+            foreach (string ids in new[] { "zed me me", "bob me bob" })
+            {
+                string[] id = ids.Split(' ');
+                GameServer.Results.Add(JsonMapper.ToObject("{\"matchId\":1,\"deviceId1\":\"" + id[0] + "\",\"deviceId2\":\"" + id[1] + "\",\"gameMode\":0,\"winner\":\"" + id[2] + "\"}"));
+            }
+            Build<FriendsMain>();
+            TestGame.Run("wait 0.2");
+            var rows = EngineLoop.AllGameObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<FriendMatchHistoryPrefab>()).Where(r => r != null).ToList();
+            Assert.Equal(new[] { "Defeat against Bob" }, rows.Select(r => r.victoryOrLose.text + " " + r.ennemy.text));
+        }
+
+        [Fact]
         public void PendingMatchShowsWhoseTurnItIsAndRefuseReachesTheFriendsScreen()
         {
             Start();
@@ -120,6 +135,15 @@ namespace Game.Tests
             Assert.False(Row(friends, "eve", "me", 0).gameObject.activeSelf);
             mine.RefuseMatch();
             Assert.Contains("refuse match of bob (STEAM)", TestGame.Printed);
+        }
+
+        [Fact]
+        public void PadConfirmOnARowWaitingForTheFriendLaunchesNothing()
+        {
+            Start();
+            Row(Build<FriendsMain>(), "me", "bob", 0).isSelected = true;
+            TestGame.Run("key Return", "wait 0.2");
+            Assert.DoesNotContain(GameServer.Received, r => r.path == "/friends/match_accept");
         }
 
         // the error action, the retry view and the coroutine host, on an error body then on success
