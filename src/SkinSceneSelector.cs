@@ -36,6 +36,7 @@ public class SkinSceneSelector : MonoBehaviour
         if (spriteCache == null)
         {
             Debug.LogError("missing sprite : " + sprite);
+            return;
         }
         skinImage.sprite = spriteCache;
     }

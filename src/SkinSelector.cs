@@ -45,6 +45,7 @@ public class SkinSelector : MonoBehaviour {
         if (newSprite == null)
         {
             Debug.LogError("missing sprite : " + spriteSkinUrl);
+            return;
         }
         skinImage.sprite = newSprite;
         shadow.sprite = skinImage.sprite;
@@ -90,8 +91,7 @@ public class SkinSelector : MonoBehaviour {
         } else {
             this.nameText.text = Strings.Get(this.GetName());
         }
-        // Listeners are added and never removed, so loading again after a purchase leaves both the
-        // buy and select handlers on the button.
+        selectButton.onClick.RemoveAllListeners();
         if (!PlayerModel.Instance.player.GetSkinManager().HasUnlockSkin(this.GetProductId()) && skin > 0) {
             selectButton.onClick.AddListener(delegate () {
                 this.BuySkin();

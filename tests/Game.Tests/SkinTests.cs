@@ -88,6 +88,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EquipmentSkinCardLoadedAgainAfterItsPurchaseOnlySelects()
+        {
+            TestGame.Start("EquipmentScene", dir => File.WriteAllText(Path.Combine(dir, "team.json"), "{\"warriorList\":[{\"classeId\":0,\"level\":1}]}"));
+            TestGame.Run("wait 0.5");
+            Warrior monk = PlayerModel.Instance.team.warriorList[0];
+            SkinSelector card = ServiceTests.Build<SkinSelector>();
+            card.LoadSkin(monk, 2);
+            PlayerModel.Instance.player.GetSkinManager().UnlockSkin("monk_skin_2");
+            card.LoadSkin(monk, 2);
+            card.ClickOnImage();
+            Assert.DoesNotContain("[Steam] overlay to store page", TestGame.Printed);
+            Assert.Equal(2, monk.skin);
+        }
+
+        [Fact]
         public void RestoreAsksTheStoreAndShowsPurchasesRestored()
         {
             SkinMain skins = Open();
