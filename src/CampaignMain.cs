@@ -160,8 +160,8 @@ public class CampaignMain : SceneWithBack
         RectTransform r = flagManager.GetComponent<RectTransform>();
         Vector2 p = r.anchoredPosition;
         float speed = 4;
-        // Each branch reads the position p captured before any move, so a diagonal press applies
-        // only the last axis branch that ran.
+        // Each branch reads the position p captured before any move; the horizontal branches keep
+        // the y that a vertical branch set, so a diagonal press moves along both axes.
         if (PlayerBindings.Instance.bindings.rightMove.Up.IsPressed)
         {
             float newY = p.y + speed;
@@ -188,7 +188,7 @@ public class CampaignMain : SceneWithBack
             {
                 newX = 650;
             }
-            r.anchoredPosition = new Vector2(newX, p.y);
+            r.anchoredPosition = new Vector2(newX, r.anchoredPosition.y);
         }
         if (PlayerBindings.Instance.bindings.rightMove.Right.IsPressed)
         {
@@ -197,7 +197,7 @@ public class CampaignMain : SceneWithBack
             {
                 newX = 417;
             }
-            r.anchoredPosition = new Vector2(newX, p.y);
+            r.anchoredPosition = new Vector2(newX, r.anchoredPosition.y);
         }
     }
 

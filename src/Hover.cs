@@ -17,7 +17,7 @@ public class Hover : ObjectInOverlay
 
     public override void OnMouseOver()
     {
-        if (hoverEnabled)
+        if (hoverEnabled && hover != null)
         {
             hover.SetActive(true);
         }

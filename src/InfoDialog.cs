@@ -19,7 +19,7 @@ public class InfoDialog : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Adds a new close listener on every call, so repeated loads stack listeners on the same
+    /// Sets the close listener again on every call, so repeated loads keep one listener on the
     /// button.
     /// </summary>
     public void load(string textKey)
@@ -35,6 +35,7 @@ public class InfoDialog : MonoBehaviour {
             contentText.GetComponent<I18NText>().reloadText();
         }
 
+        closeButton.onClick.RemoveAllListeners();
         closeButton.onClick.AddListener(() => {
             close();
         });

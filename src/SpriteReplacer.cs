@@ -15,7 +15,7 @@ public class SpriteReplacer
     // "sprites/monsters/monster_7/monster_7_walk_1".
     if(baseId.Contains("_"))
     {
-      baseId = baseId.Substring(0, 2);
+      baseId = baseId.Substring(0, baseId.IndexOf("_"));
     }
     baseId = baseId.Replace("_", string.Empty);
     var newPath = "sprites/monsters/monster_" + monsterId + "/" + spriteName.Replace("monster_"+baseId, "monster_"+monsterId);
