@@ -132,7 +132,7 @@ namespace Game.Tests
         public void HelpersAnswerAsTheCodeSays()
         {
             TestGame.Start("CreditsScene", dir => System.Environment.SetEnvironmentVariable("GAME_PLATFORM", "OSXPlayer"));
-            Assert.Equal("sprites/monsters/monster_7/monster_7_walk_1", SpriteReplacer.getNewSpritePath("monster_12_walk_1", 7));
+            Assert.Equal("sprites/monsters/monster_7/monster_7_walk_1", SpriteReplacer.getNewSpritePath("monster_123_walk_1", 7));
             Assert.Equal(new[] { 10, 19, 21, 0 }, System.Array.ConvertAll(new[] { 1, 3, 4, 5 }, DRUtils.getNumberOfQuestPerTheme));
             Assert.Equal(4, DRUtils.getThemeForSkin(3, 3));
 
