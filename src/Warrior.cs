@@ -439,7 +439,7 @@ public class Warrior : ObjectWithCaract {
             if (!prop.Name.Contains("pl_"))
             {
                 int propValue = int.Parse(prop.GetValue(correspondongClasse, null).ToString());
-                prop.SetValue(this, propValue, null);
+                prop.SetValue(ownCaractWithPLCaract, propValue, null);
             }
         }
 
@@ -460,15 +460,15 @@ public class Warrior : ObjectWithCaract {
                 string statName = prop.Name.Replace("pl_", "");
                 PropertyInfo statNameProp = this.GetType().GetProperty(statName);
 
-                int valueToAdd = System.Convert.ToInt32(floatValueForOneLevel * level);
+                int valueToAdd = System.Convert.ToInt32(floatValueForOneLevel * (level - 1));
 
-                int oldValue = int.Parse(statNameProp.GetValue(this, null).ToString());
+                int oldValue = int.Parse(statNameProp.GetValue(ownCaractWithPLCaract, null).ToString());
                 int newValue = oldValue + valueToAdd;
 
-                statNameProp.SetValue(this, newValue, null);
+                statNameProp.SetValue(ownCaractWithPLCaract, newValue, null);
             }
         }
-        return this;
+        return ownCaractWithPLCaract;
     }
 
     public void refreshInExploration()

@@ -129,6 +129,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BaseStatsAreTheClassAtTheHerosLevelAndLeaveTheHeroAsItIs()
+        {
+            TestGame.Start("CreditsScene");
+            Warrior w = Hero(2, 3, 0, null, 201);
+            w.life -= 40;
+            ObjectWithCaract stats = w.getBaseStats();
+            Assert.Equal(new[] { 160, 120 }, new[] { stats.life, w.life });
+        }
+
+        [Fact]
         public void TalentsNeedTheirRequiredTalentsAtMaximumAndCostAPointALevel()
         {
             Open(() => new[] { Hero(0, 3, 1) });
