@@ -815,7 +815,7 @@ public class Warrior : ObjectWithCaract {
     // permet de récupérer le pourcentage d'exp du level courant
     public float getCurrentExpPourcent()
     {
-        return ((float)(exp)) / ExpCalculator.getExpForLevel(level);
+        return ((float)(getCurrentExpInLevel())) / getExpForNextLevel();
     }
 
     // permet de savoir si on peut appliquer un effet

@@ -129,6 +129,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LevelProgressCountsOnlyTheExperienceWonInTheLevel()
+        {
+            TestGame.Start("CreditsScene");
+            Warrior w = Hero(0, 2, 1);
+            Assert.Equal(0f, w.getCurrentExpPourcent());
+            w.winExp(100);
+            Assert.Equal(0.5f, w.getCurrentExpPourcent());
+        }
+
+        [Fact]
         public void BaseStatsAreTheClassAtTheHerosLevelAndLeaveTheHeroAsItIs()
         {
             TestGame.Start("CreditsScene");
