@@ -399,6 +399,17 @@ public class Warrior : ObjectWithCaract {
         {
             prop.SetValue(w, prop.GetValue(this, null), null);
         }
+        // le clone a ses propres listes d'équipement, de talents et d'effets
+        w.equipement = new List<ItemOnChar>(this.equipement);
+        w.talentLevelList = this.talentLevelList.ConvertAll(t => new TalentLevel(t.talentId, t.level));
+        w.initEffectManager();
+        foreach (Effect effect in this.effectManager.effectAppliedList)
+        {
+            Effect effectCopy = effect.copy(effect.level);
+            effectCopy.turnLeft = effect.turnLeft;
+            effectCopy.auraFromPosition = effect.auraFromPosition;
+            w.effectManager.effectAppliedList.Add(effectCopy);
+        }
 
         return w;
     }

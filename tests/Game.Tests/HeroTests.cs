@@ -149,6 +149,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACloneHasItsOwnEquipmentEffectsAndTalents()
+        {
+            TestGame.Start("CreditsScene");
+            Warrior w = Hero(2, 3, 0, new[] { 8, 1 }, 201);
+            Warrior clone = w.Clone();
+            Assert.True(clone.effectManager.hasEffect(22) && clone.equipement.Count == 1);
+            clone.equipement.Clear();
+            clone.effectManager.removeAll();
+            clone.upgradeTalent(8);
+            Assert.Equal(new[] { 1, 1, 1 }, new[] { w.equipement.Count, w.effectManager.effectAppliedList.Count, w.getLevelOfTalent(8) });
+        }
+
+        [Fact]
         public void TalentsNeedTheirRequiredTalentsAtMaximumAndCostAPointALevel()
         {
             Open(() => new[] { Hero(0, 3, 1) });
