@@ -175,13 +175,13 @@ public class Warrior : ObjectWithCaract {
                         this.effectManager.addEffect(skill.effectInBackLine);
                     }
                 }
-
-                // on applique les effets de forme de la class
-                if (this.getClasse().has2form() && !effectManager.hasAFormEffectOnHim())
-                {
-                    this.effectManager.addEffect(this.getClasse().effectWhichDefinedFirstForm);
-                }
             }
+        }
+
+        // on applique les effets de forme de la class
+        if (this.getClasse().has2form() && !effectManager.hasAFormEffectOnHim())
+        {
+            this.effectManager.addEffect(this.getClasse().effectWhichDefinedFirstForm);
         }
     }
 
