@@ -790,7 +790,7 @@ public class Warrior : ObjectWithCaract {
         }
         Debug.Log("exp  : " + exp + " and exp win : " + expWin + " on exp for level : " + ExpCalculator.getExpForLevel(level));
         this.exp += expWin;
-        if (this.exp >= ExpCalculator.getExpForLevel(level))
+        while (level < ExpCalculator.MAX_LEVEL && this.exp >= ExpCalculator.getExpForLevel(level))
         {
             // level up
             levelUp();

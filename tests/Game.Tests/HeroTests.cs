@@ -122,7 +122,7 @@ namespace Game.Tests
             w.winExp(1);
             Assert.Equal(new[] { 2, 2, 120, 120 }, new[] { w.level, w.talentPoints, w.life, w.maxLife });
             w.winExp(1000);
-            Assert.Equal(new[] { 3, 4, 1100 }, new[] { w.level, w.talentPoints, w.exp });
+            Assert.Equal(new[] { 5, 8, 1100 }, new[] { w.level, w.talentPoints, w.exp });
             w.level = ExpCalculator.MAX_LEVEL;
             w.winExp(500);
             Assert.Equal(1100, w.exp);
