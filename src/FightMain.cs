@@ -1566,9 +1566,9 @@ public class FightMain : SceneWithHelpWindow {
             Debug.LogError("Target list store not filled for target type : " + spellSelected.getSpellTarget(launcher.getFighter()));
         }
 
-        // On a gamepad, the first target is preselected and its position becomes the cursor. This
-        // assumes the list holds at least one target.
-        if (DevUtils.hasAGamePad())
+        // On a gamepad, the first target, if any, is preselected and its position becomes the
+        // cursor.
+        if (DevUtils.hasAGamePad() && this.targetListStored.Count > 0)
         {
             this.targetListStored.ElementAt(0).GetComponent<Fighter>().isSelected = true;
             this.currentPreselectedTarget = this.targetListStored.ElementAt(0).GetComponent<Fighter>().position;
