@@ -405,13 +405,13 @@ public class FightMain : SceneWithHelpWindow {
 
     public void preSelectGameObject(GameObject go)
     {
-        this.currentPreselectedTarget = this.targetListStored.IndexOf(go);
+        this.currentPreselectedTarget = go.GetComponent<Fighter>().position;
         this.refreshPreselection();
     }
 
     /// <summary>
-    /// A cursor of -1, which IndexOf returns for a target not in the list, falls back to 0. The
-    /// selection is then matched on fighter.position.
+    /// The cursor is a fighter position; a cursor of -1 falls back to 0. The selection is then
+    /// matched on fighter.position.
     /// </summary>
     public void refreshPreselection()
     {
