@@ -1960,8 +1960,8 @@ public class FightMain : SceneWithHelpWindow {
         this.characterObjectList.ElementAt(1).gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(-360, 103);
         this.characterObjectList.ElementAt(3).gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(-370, -49);
 
-        // The stored start positions are reloaded after the move. Only the first 5 slots of each
-        // list are reloaded, so monster slot 5 is not.
+        // The stored start positions are reloaded after the move, for the 5 character slots and
+        // the 6 monster slots.
         for (int i = 0; i < 5; i++) {
             this.characterObjectList.ElementAt(i).GetComponent<CharInFight>().ReloadInitialPosition();
         }
@@ -1982,7 +1982,7 @@ public class FightMain : SceneWithHelpWindow {
         this.monsterObjectList.ElementAt(3).gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(355, 22);
         this.monsterObjectList.ElementAt(5).gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(365, -120);
 
-        for (int i = 0; i < 5; i++) {
+        for (int i = 0; i < 6; i++) {
             this.monsterObjectList.ElementAt(i).GetComponent<MonsterInFight>().ReloadInitialPosition();
         }
         // move info container down
