@@ -102,9 +102,9 @@ public abstract class AbstractService
 
         yield return request.Send();
 
-        // Only transport errors land here; HTTP error codes are not checked, so any response that
-        // arrives counts as 200, and server errors are detected in OnFinished from the body text.
-        if (request.isError || request.responseCode < 0)
+        // Transport errors and HTTP error codes land here, with their code; any other response
+        // counts as 200, and server errors in its body are detected in OnFinished from the text.
+        if (request.isError || request.responseCode < 0 || request.responseCode >= 400)
         {
             Debug.Log("error : " + request.error);
             this.statusCode = request.responseCode;

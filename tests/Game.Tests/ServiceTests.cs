@@ -171,6 +171,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Http500WithoutAnErrorBodyRunsTheErrorAction()
+        {
+            Start();
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new System.Net.HttpListener();
+            server.Prefixes.Add(url + "/");
+            server.Start();
+            server.BeginGetContext(r => { var c = server.EndGetContext(r); c.Response.StatusCode = 500; c.Response.Close(); }, null);
+            AbstractService.switchUrlTo(url);
+            int done = 0, errors = 0;
+            var service = new APIDeviceService(() => done++, () => errors++, "device-42");
+            service.Start();
+            TestGame.Run("wait 0.2");
+            server.Close();
+            Assert.Equal((0, 1, 500L), (done, errors, service.statusCode));
+        }
+
+        [Fact]
         public void NoDungeonFoundLoadsTheProfileSceneOutsideTheMenu()
         {
             int errors = 0;
