@@ -18,15 +18,15 @@ namespace BrireVo {
 					string message = "Impossible to load local save : " + e.Message + " - " + e.StackTrace;
 					if(PlayerModel.Instance.player == null)
 					{
-						message = "Impossible to load local save (player) : " + PlayerModel.Instance.player.Load();
+						message = "Impossible to load local save (player) : " + new Player().Load();
 					}else if(PlayerModel.Instance.team == null)
 					{
-						message = "Impossible to load local save (team) : " + PlayerModel.Instance.team.Load();
+						message = "Impossible to load local save (team) : " + new Team().Load();
 					}else if(PlayerModel.Instance.bench == null)
 					{
-						message = "Impossible to load local save (bench) : " + PlayerModel.Instance.bench.Load();
+						message = "Impossible to load local save (bench) : " + new Team("bench.json").Load();
 					}
-					FeedbackRequest feedbackRequest = new FeedbackRequest("Impossible to load local save : " + e.Message + " - " + e.StackTrace + " json player = " + PlayerModel.Instance.player.Load() + " json team = " + PlayerModel.Instance.team.Load(), 0, string.Empty, "automatic_feedback", playerInfos.name, playerInfos.platformId);
+					FeedbackRequest feedbackRequest = new FeedbackRequest("Impossible to load local save : " + e.Message + " - " + e.StackTrace + " json player = " + new Player().Load() + " json team = " + new Team().Load(), 0, string.Empty, "automatic_feedback", playerInfos.name, playerInfos.platformId);
 					// Reassigning the parameter does not change the caller's reference.
 					feedbackService = new FeedbackService(null, null, feedbackRequest);
 	                feedbackService.Start();
