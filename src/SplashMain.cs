@@ -272,7 +272,7 @@ public class SplashMain : GenericScene
 
         if (this.logoAnimator != null)
         {
-            if (this.logoAnimator.GetCurrentAnimatorStateInfo(0).IsName("logo_end") && !this.end)
+            if (this.logoAnimator.GetCurrentAnimatorStateInfo(0).IsName("logo_end") && !this.animationIsFinished)
             {
                 this.animationDidFinish();
             }

@@ -44,6 +44,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LogoAnimationEndPreloadsTheGameModelOnce()
+        {
+            SplashMain splash = Start();
+            splash.logo.GetComponent<UnityEngine.Animator>().SetTrigger("logo_end");
+            TestGame.Run("wait 2");
+            Assert.Single(TestGame.Printed.Split("Anim did finish, preload game model").Skip(1));
+        }
+
+        [Fact]
         public void SavedGameWithOneHeroIsLoadedNotReplacedAndPlayGoesOn()
         {
             Start(dir => Save(dir, 1));
