@@ -14,8 +14,8 @@ public class ShortcutsService {
 	}
 
 	/// <summary>
-	/// Returns the shortcut bound to an action, rebuilding the defaults once if the action is
-	/// missing; still null if the defaults lack it too.
+	/// Returns the shortcut bound to an action. When it is missing, the defaults of every missing
+	/// action are added once (the bindings already set are kept); still null if the defaults lack it.
 	/// </summary>
 	public static PlayerShortcut Get(ShortcutAction action)
 	{
@@ -25,9 +25,16 @@ public class ShortcutsService {
 			}
 		}
 
-		// This replaces the whole list, so any custom bindings are dropped whenever one action is
-		// not found.
+		// The defaults are rebuilt, then the player's list takes back its bindings, plus the
+		// defaults of the actions it lacks.
+		List<PlayerShortcut> playerShortcutList = GetShortcutList ();
 		initShortcuts ();
+		foreach(PlayerShortcut defaultShortcut in GetShortcutList()){
+			if (!playerShortcutList.Exists (s => s.action == defaultShortcut.action))
+				playerShortcutList.Add (defaultShortcut);
+		}
+		PlayerModel.Instance.settings.shortcutList = playerShortcutList;
+		PlayerModel.Instance.settings.Save ();
 
 		foreach(PlayerShortcut playerShortcut in GetShortcutList()){
 			if (playerShortcut.action == action) {
@@ -45,8 +52,8 @@ public class ShortcutsService {
 	/// </summary>
 	public static void SaveOrEditShortcut(PlayerShortcut shortcut)
 	{
-		// Get may reset the list to defaults before the lookup, so the saved list can differ from
-		// the one seen before this call.
+		// Get may add the defaults of missing actions before the lookup, so the saved list can
+		// differ from the one seen before this call.
 		var existingShortcut = Get (shortcut.action);
 
 		if (existingShortcut != null) 

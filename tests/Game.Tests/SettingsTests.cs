@@ -82,6 +82,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnOlderShortcutListKeepsItsBindingsAndTakesTheMissingDefaults()
+        {
+            TestGame.Start("CreditsScene", dir => {
+                File.WriteAllText(Path.Combine(dir, "player.json"), "{\"gold\":1}");
+                File.WriteAllText(Path.Combine(dir, "settings.json"), "{\"shortcutList\":[{\"action\":13,\"key1\":" + (int)KeyCode.T + ",\"key2\":0}]}");
+            });
+            Assert.Equal(KeyCode.A, ShortcutsService.Get(ShortcutAction.SPELL_1).key2);
+            Assert.Equal(KeyCode.T, ShortcutsService.Get(ShortcutAction.CAMERA_TOP).key1);
+            Assert.Equal(17, Saved()["shortcutList"].Count);
+        }
+
+        [Fact]
         public void ChosenLanguageIsSavedTheStringsReloadAndTheMenuOpens()
         {
             TestGame.Start("DemoLanguageSelection");
