@@ -448,7 +448,7 @@ public class SplashMain : GenericScene
             return;
         }
 
-        if (!DevUtils.IS_NETWORK_RESTRICTED && !PlayerModel.Instance.player.onlineProfile.savedOnline)
+        if (!DevUtils.IS_NETWORK_RESTRICTED && (PlayerModel.Instance.player.onlineProfile == null || !PlayerModel.Instance.player.onlineProfile.savedOnline))
         {
             SceneTransition.LoadScene("ProfileScene");
         }

@@ -108,6 +108,17 @@ namespace Game.Tests
             Assert.Equal(3, Saved("team.json")["warriorList"].Count);
         }
 
+        [Fact]
+        public void NewPlayerWhoseSteamIsNotRunningGoesToTheProfileScreenOnPlay()
+        {
+            SplashMain splash = Start();
+            typeof(SteamManager).GetField("initialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(TestGame.Find<SteamManager>(), false);
+            TestGame.Run("wait 8");
+            Assert.True(PlayerModel.Instance.player.onlineProfile == null && splash.touchToContinueButton.activeSelf);
+            Play();
+            Assert.Equal("ProfileScene", SceneManager.GetActiveScene().name);
+        }
+
         // Names that other devices hold on the backend.
         static void Taken(params string[] names)
         {
