@@ -185,9 +185,11 @@ public class WebPlatformServices : IPlatformServices {
         (result) =>
         {
             Debug.Log("Got user data:");
-            // With no stored data, nothing is initialized here and storageCallback is not called.
+            // With no stored data, the model keeps what PlayerModel loaded (the local save or a new
+            // game) and the load is reported as done.
             if (result.Data == null || result.Data.Count == 0){
                 Debug.Log("No user data available");
+                storageCallback.success();
             }
             else{
                 bool hasFindPlayer = false; // update from playfab

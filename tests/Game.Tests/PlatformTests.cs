@@ -72,6 +72,18 @@ namespace Game.Tests
             Assert.Contains("### StartWhenGameFinishLoad ###", TestGame.Printed);
         }
 
+        [Fact]
+        public void WebReadOfAnAccountWithNoDataCallsBack()
+        {
+            SplashTests.Start(null, "WebGLPlayer");
+            TestGame.Run("wait 0.1");
+            int loaded = 0;
+            Service.ReadFromFile("all", new StorageCallback(() => loaded++, null));
+            TestGame.Run("wait 0.1");
+            Assert.Contains("No user data available", TestGame.Printed);
+            Assert.Equal(1, loaded);
+        }
+
         [Theory]
         [InlineData("LinuxPlayer", "[Steam] achievement unlocked: DR_GAMBLING")]
         [InlineData("PS4", "[PS4] trophy awarded: 11")]
