@@ -138,10 +138,10 @@ public class MobileCloudManager {
 			res.Resolve(res.Snapshot);
 			return;
 		}
+		try{
 		var cloudSave = JsonMapper.ToObject<CloudSave>(res.Snapshot.stringData);
 		var cloudSaveConflict = JsonMapper.ToObject<CloudSave>(res.ConflictingSnapshot.stringData);
 
-		try{
 			
 		if(cloudSave == null || cloudSave.team == null || cloudSave.team.warriorList == null)
 		{
