@@ -254,6 +254,8 @@ public class WebPlatformServices : IPlatformServices {
         {
             Debug.Log("Got error retrieving user data:");
             Debug.Log(error.ErrorMessage);
+            if (storageCallback.error != null)
+                storageCallback.error();
         });
 
        return null;
