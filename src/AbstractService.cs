@@ -115,6 +115,7 @@ public abstract class AbstractService
             this.statusCode = 200;
             this.response = request.downloadHandler.text;
         }
+        request.Dispose();
         this.OnFinished();
     }
 
@@ -180,6 +181,7 @@ public abstract class AbstractService
         if (this.statusCode != 200 || (this.response.Contains("errorCode") && this.response.Contains("errorMessage")))
         {
             Debug.LogError(this.GetServerPage() + " " + this.statusCode + " response with error : " + this.response);
+            this.coroutineManager.GetComponent<CoroutineManager>().Destroy();
 
             if (this.error == null)
             {
@@ -227,8 +229,7 @@ public abstract class AbstractService
                 }
                 this.error();
             }
-            // The retry or loader update runs even when no error callback is set. On every error
-            // path the coroutine host is not destroyed.
+            // The retry or loader update runs even when no error callback is set.
             if (this.containersManager != null)
             {
                 this.containersManager.displayRetry();

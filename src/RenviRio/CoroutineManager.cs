@@ -3,8 +3,8 @@ using UnityEngine;
 namespace RenviRio
 {
     /// <summary>
-    /// Host for request coroutines; it is destroyed immediately once a request succeeds, or when
-    /// the application quits.
+    /// Host for request coroutines; it is destroyed immediately once a request ends, or when the
+    /// application quits.
     /// </summary>
     public class CoroutineManager : MonoBehaviour
     {

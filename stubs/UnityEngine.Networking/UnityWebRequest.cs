@@ -31,6 +31,7 @@ namespace UnityEngine.Networking
         public static UnityWebRequest Put(string uri, string bodyData) { return new UnityWebRequest(uri, "PUT") { body = Encoding.UTF8.GetBytes(bodyData) }; }
 
         public void SetRequestHeader(string name, string value) { headers[name] = value; }
+        public void Dispose() { }
 
         public AsyncOperation Send()
         {

@@ -159,8 +159,7 @@ namespace Game.Tests
             TestGame.Run("wait 0.2");
             Assert.Equal((0, 1, "ERROR_NO_MATCH_FOUND"), (done, errors, service.serverError.errorMessage));
             Assert.True(retry.activeSelf && !loader.activeSelf && !content.activeSelf);
-            RenviRio.CoroutineManager kept = Object.FindObjectOfType<RenviRio.CoroutineManager>();
-            Object.DestroyImmediate(kept.gameObject);
+            Assert.Null(Object.FindObjectOfType<RenviRio.CoroutineManager>());
 
             GameServer.Matches.Add(Match("bob", "me", 0));
             service.Start();
