@@ -135,9 +135,8 @@ public class GamblingUtils {
 			return selectWeapon(minLevelForTheme, PlayerModel.Instance.player.getItemLevel(PlayerModel.Instance.player.currentQuestNumber));
 		case GamblingType.ARMOR:
 			return selectArmor(minLevelForTheme, PlayerModel.Instance.player.getItemLevel(PlayerModel.Instance.player.currentQuestNumber));
-		// Heroic results go through selectArmor, the same as ARMOR.
 		case GamblingType.HEROIC_ITEM:
-			return selectArmor(minLevelForTheme, PlayerModel.Instance.player.getItemLevel(PlayerModel.Instance.player.currentQuestNumber));
+			return selectHeroic(minLevelForTheme, PlayerModel.Instance.player.getItemLevel(PlayerModel.Instance.player.currentQuestNumber));
 		case GamblingType.SUPER_POTION:
 			return selectSuperPotion(1,3);
 		case GamblingType.RESOURCE:

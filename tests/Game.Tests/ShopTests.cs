@@ -112,6 +112,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABlueprintGambleOnTheHeroicRowGivesAHeroicItem()
+        {
+            ShopMain shop = Open(0, "{\"itemId\":1058,\"number\":20}");
+            TestGame.Run("call ShopMain.showGambling");
+            UnityEngine.Random.InitState(6); // the dice falls on HEROIC_ITEM
+            TestGame.Run("call GamblingButtonBlueprint#2.betBlueprint");
+            Assert.Contains("Type of gambling selected : HEROIC_ITEM", TestGame.Printed);
+            Assert.True(shop.gamblingResultModal.item.isHeroic);
+        }
+
+        [Fact]
         public void GridsSwitchBetweenSellBuyAndGambling()
         {
             ShopMain shop = Open(0);
