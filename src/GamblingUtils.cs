@@ -83,10 +83,10 @@ public class GamblingUtils {
 			rates = GamblingLDBlueprint.getGamblingRateFor (priceCategory, theme);
 		}
 
-		// Dice is 0 to 100 inclusive (101 values). Rates are summed in list order and the first
+		// Dice is 1 to 100 inclusive (100 values). Rates are summed in list order and the first
 		// rate whose running total reaches the dice wins; for rates 50, 30, 20 a dice of 65 picks
 		// the second.
-		int diceResult = UnityEngine.Random.Range (0, 101);
+		int diceResult = UnityEngine.Random.Range (1, 101);
 
 		int chance = 0;
 		// If the rates sum to less than the dice, the loot falls back to a level 1 potion.

@@ -142,14 +142,13 @@ public class RouletteMain : SceneWithBack
         //Save the level selected
         selectedBetLevel = betLevel;
 
-        // Range with int arguments excludes the upper bound, so the dice runs from 0 to 100, which
-        // is 101 values.
-        int diceValue = UnityEngine.Random.Range(0, 101);
+        // Range with int arguments excludes the upper bound, so the dice runs from 1 to 100, which
+        // is 100 values.
+        int diceValue = UnityEngine.Random.Range(1, 101);
         int totalRate = 0;
 
-        // Walks the cumulative rates: with 20, 15, 10... a dice of 0 to 20 gives NOTHING, 21 to 35
-        // gives GOLD, 36 to 45 gives BLUEPRINTS. The rates add up to 100, so a dice of 0 gets one
-        // extra chance for the first entry, and if none matches, selectedType keeps its previous
+        // Walks the cumulative rates: with 20, 15, 10... a dice of 1 to 20 gives NOTHING, 21 to 35
+        // gives GOLD, 36 to 45 gives BLUEPRINTS. If none matches, selectedType keeps its previous
         // value.
         foreach (var rate in rateList)
         {
