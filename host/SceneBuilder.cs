@@ -48,6 +48,7 @@ namespace Host
             // InfiniteDungeonScene, ManorScene
             { "InfiniteDungeonMain.infiniteDungeonFloorLevelList", "1" }, { "InfiniteDungeonMain.menuWithSelectableElements", "adopt=infiniteDungeonFloorLevelList" },
             { "ManorMain.manorFloorLevelList", "5" }, { "ManorMain.menuWithSelectableElements", "adopt=manorFloorLevelList" },
+            { "InfiniteDungeonMain.loaderWindow", "inactive" }, { "ManorMain.loaderWindow", "inactive" },
             // RouletteScene
             { "RouletteResultModal.goldText", "in=goldContainer" },
             { "RouletteMain.rouletteButtonList", "3" }, { "RouletteMain.betPriceList", "values=100,500,2000" },

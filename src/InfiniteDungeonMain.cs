@@ -135,6 +135,7 @@ public class InfiniteDungeonMain : SceneWithBack {
         // all.
         for (; !DungeonValidator.isDungeonValid(dungeonResult) && i < MAX_DUNGEON_CREATION_TRIES; i++) {
             dungeonResult = dungeonGenerator.generateDungeon(infiniteDungeonSelected.manorRestrictionList);
+            dungeonResult.trapLevel = infiniteDungeonSelected.theme;
         }
 
         Debug.Log("Dungeon valid in " + i + " tries");
@@ -145,6 +146,7 @@ public class InfiniteDungeonMain : SceneWithBack {
         if (!DungeonValidator.isDungeonValid(dungeonResult)) {
             Debug.LogError("Can't create it");
             infoContainer.showInfo(Strings.Get("TECHNICAL_ERROR"));
+            this.loaderWindow.SetActive(false);
             return;
         }
 

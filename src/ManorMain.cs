@@ -101,6 +101,7 @@ public class ManorMain : SceneWithBack
         while (!DungeonValidator.isDungeonValid(dungeon) && testsDone < MAX_DUNGEON_CREATION_TRIES)
         {
             dungeon = dungeonGenerator.generateDungeon(manorSelected.dungeon.manorRestrictionList);
+            dungeon.trapLevel = manorSelected.dungeon.theme;
             testsDone++;
         }
         Debug.Log("Dungeon valid in " + testsDone + " tries");
@@ -112,8 +113,8 @@ public class ManorMain : SceneWithBack
         {
             Debug.LogError("Can't create it");
             infoContainer.showInfo(Strings.Get("TECHNICAL_ERROR"));
-			// The loader window stays active here, so launchLevel ignores later clicks until the
-			// scene reloads.
+			// The loader window is hidden again, so launchLevel accepts another click.
+			loaderWindow.SetActive(false);
 			return;
         }
         DungeonModel.Instance.createDungeonInstance(dungeon);

@@ -464,10 +464,11 @@ public class RouletteMain : SceneWithBack
         int tries = 0;
 
         // Generation is random, so it is retried up to MAX_DUNGEON_CREATION_TRIES more times,
-        // which makes at most 4 attempts in all. The retries do not set trapLevel again.
+        // which makes at most 4 attempts in all. Each retry gets trap level 1 too.
         while (!DungeonValidator.isDungeonValid(newDungeon, false) && tries < MAX_DUNGEON_CREATION_TRIES)
         {
             newDungeon = dungeonGenerator.GeneratePirateDungeon();
+            newDungeon.trapLevel = 1;
             tries++;
         }
         Debug.Log("Dungeon valid in " + tries + " tries");

@@ -124,6 +124,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFailedGenerationHidesTheLoaderSoEitherScreenCanTryAgain()
+        {
+            InfiniteDungeonMain endless = OpenEndless();
+            DungeonModel.Instance.dungeon.manorRestrictionList = GameModel.Instance.monsterList.Select(m => m.monsterId).ToList();
+            endless.infiniteDungeonFloorLevelList[0].loadLevel();
+            TestGame.Run("wait 3");
+            Assert.False(endless.loaderWindow.activeSelf);
+            DungeonModel.Instance.dungeon.manorRestrictionList = null;
+            endless.infiniteDungeonFloorLevelList[1].loadLevel();
+            TestGame.Run("wait 3");
+            Assert.Equal(2, DungeonModel.Instance.infiniteDungeonLevel);
+            ManorMain manor = OpenManor();
+            DungeonModel.Instance.manorSelected.dungeon.manorRestrictionList = GameModel.Instance.monsterList.Select(m => m.monsterId).ToList();
+            manor.manorFloorLevelList[2].loadLevel();
+            TestGame.Run("wait 2.5");
+            Assert.False(manor.loaderWindow.activeSelf);
+        }
+
+        [Fact]
+        public void ARegeneratedManorDungeonKeepsTheManorTrapLevel()
+        {
+            ManorMain screen = OpenManor();
+            DungeonModel.Instance.manorSelected.manorLevelList[0].maxRooms = 5; // 3 to 5 rooms: under 5 is refused
+            screen.manorFloorLevelList[2].loadLevel();
+            UnityEngine.Random.InitState(9); // the first dungeon is refused, the second kept
+            TestGame.Run("wait 2.5");
+            Assert.Contains("Dungeon valid in 1 tries", TestGame.Printed);
+            Assert.Equal(2, DungeonModel.Instance.dungeon.trapLevel);
+        }
+
+        [Fact]
         public void BackFromEitherScreenLoadsTheMap()
         {
             OpenEndless();
