@@ -398,12 +398,11 @@ public class ItemObject : SelectableObject, UnityEngine.EventSystems.IPointerEnt
 		GetComponent<UnityEngine.CanvasGroup>().blocksRaycasts = true;
 		EquipmentMain.draggedItem = null;
 		ShopMain.draggedItem = null;
-		// When a list owns the slot, it rebuilds from data and only this component is destroyed;
-		// the hidden GameObject stays.
+		// When a list owns the slot, it rebuilds from data and the hidden slot is destroyed.
 		if(this.linkedList != null) {
 			UnityEngine.Debug.Log("refresh inventory");
 			linkedList.reload();
-			UnityEngine.Object.Destroy(this);
+			UnityEngine.Object.Destroy(gameObject);
 		} else {
 			UnityEngine.Debug.Log("linked list not defined");
 			if(initialParent != null) {
@@ -412,10 +411,10 @@ public class ItemObject : SelectableObject, UnityEngine.EventSystems.IPointerEnt
 				UnityEngine.Debug.LogError("initial parent not defined ! ");	
 			}
 			transform.position = initialPosition;
-		}
-		// A bought item's slot is shown again and both shop lists are refreshed.
-		if(itemInSceneType == ItemInScene.SHOP_BUY) {
 			gameObject.SetActive(true);
+		}
+		// After a bought item's drag both shop lists are refreshed.
+		if(itemInSceneType == ItemInScene.SHOP_BUY) {
 			PlayerModel.Instance.shopMain.refreshItemsToSellWithDelay();
       PlayerModel.Instance.shopMain.refreshInventory();
 		}
@@ -598,6 +597,7 @@ public class ItemObject : SelectableObject, UnityEngine.EventSystems.IPointerEnt
 			if(itemDetailContainer != null) {
 				itemDetailContainer.SetActive(false);
 			}
+			displayingTooltipForComparison = false;
 		} else { 
 			return;
 		}

@@ -113,6 +113,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnEquippedSlotComparedOnceLosesItsHoverWhenLeft()
+        {
+            Open(() => new[] { Hero(2, 3, 0, null, 201) }, 209, 1);
+            ItemObject[] slots = UnityEngine.Object.FindObjectsOfType<ItemObject>();
+            ItemObject worn = slots.First(o => o.itemInSceneType == ItemInScene.UNEQUIP);
+            slots.First(o => o.itemInSceneType == ItemInScene.EQUIP).OnPointerEnter(null);
+            TestGame.Run("key LeftShift", "wait 0.1"); // Shift shows the worn shield beside the one in the bag, then is let go
+            Assert.Equal("sprites/item_container_hover", worn.container.GetComponent<UnityEngine.UI.Image>().sprite.path);
+            worn.OnPointerEnter(null);
+            worn.OnPointerExit(null);
+            Assert.Equal("sprites/item_container", worn.container.GetComponent<UnityEngine.UI.Image>().sprite.path);
+        }
+
+        [Fact]
+        public void AnEquippedSlotDraggedAndLetGoIsShownAgain()
+        {
+            Open(() => new[] { Hero(2, 3, 0, null, 201) });
+            TestGame.Run("call ItemObject#0.OnBeginDrag", "call ItemObject#0.OnEndDrag");
+            Assert.True(PlayerModel.Instance.equipmentMain.equippedSlotList[1].itemObject.activeSelf);
+        }
+
+        [Fact]
         public void ExperienceRaisesOneLevelAtEachThresholdWithTwoTalentPoints()
         {
             Open(() => new[] { Hero(0, 1, 1) });
