@@ -271,41 +271,41 @@ public class FightMain : SceneWithHelpWindow {
         // is found by matching its slot position.
         if (this.launcher != null && !this.launcher.isAMonster())
         {
-            CharInFight gameObjectSelected = null;
+            CharInFight launcherChar = null;
             foreach (GameObject go in this.characterObjectList)
             {
                 if (go.GetComponent<Fighter>().position.Equals(this.launcher.position))
                 {
-                    gameObjectSelected = (CharInFight)go.GetComponent<Fighter>();
+                    launcherChar = (CharInFight)go.GetComponent<Fighter>();
                 }
             }
 
-            if (gameObjectSelected != null && canSelectSpell)
+            if (launcherChar != null && canSelectSpell)
             {
                 if (Input.GetKeyUp(KeyCode.Alpha1) || Input.GetKeyUp(KeyCode.Keypad1))
                 {
-                    this.useShortcut(1, gameObjectSelected);
+                    this.useShortcut(1, launcherChar);
                 }
                 if (Input.GetKeyUp(KeyCode.Alpha2) || Input.GetKeyUp(KeyCode.Keypad2))
                 {
-                    this.useShortcut(2, gameObjectSelected);
+                    this.useShortcut(2, launcherChar);
 
                 }
                 if (Input.GetKeyUp(KeyCode.Alpha3) || Input.GetKeyUp(KeyCode.Keypad3))
                 {
-                    this.useShortcut(3, gameObjectSelected);
+                    this.useShortcut(3, launcherChar);
                 }
                 if (Input.GetKeyUp(KeyCode.Alpha4))
                 {
-                    this.useShortcut(4, gameObjectSelected);
+                    this.useShortcut(4, launcherChar);
                 }
                 if (Input.GetKeyUp(KeyCode.Alpha5))
                 {
-                    this.useShortcut(5, gameObjectSelected);
+                    this.useShortcut(5, launcherChar);
                 }
                 if (Input.GetKeyUp(KeyCode.Alpha6))
                 {
-                    this.useShortcut(6, gameObjectSelected);
+                    this.useShortcut(6, launcherChar);
                 }
             }
 
@@ -766,8 +766,8 @@ public class FightMain : SceneWithHelpWindow {
 
         // Number of effects that need an animation at turn start. Each one adds 0.75 s before the
         // fighter acts.
-        int durationAnimationBlockedTurn = this.launcher.getEffectManager().getNumberOfEffectWhichNeedAnimations(); 
-        if ( durationAnimationBlockedTurn > 0)
+        int nbrAnimatedEffects = this.launcher.getEffectManager().getNumberOfEffectWhichNeedAnimations(); 
+        if ( nbrAnimatedEffects > 0)
         {
             this.launcher.getEffectManager().displayAllEffectOnFighter(this.launcher);
         }
@@ -799,9 +799,9 @@ public class FightMain : SceneWithHelpWindow {
 
         // Effect animations replace any earlier delay, including the discovery one. For example, 2
         // animated effects give 0.75 × 2 = 1.5 s.
-        if (durationAnimationBlockedTurn > 0)
+        if (nbrAnimatedEffects > 0)
         {
-            delay = 0.75f * durationAnimationBlockedTurn;
+            delay = 0.75f * nbrAnimatedEffects;
         }
 
         if (!this.launcher.isBlockedForThisTurn())
@@ -1588,10 +1588,10 @@ public class FightMain : SceneWithHelpWindow {
             monster.GetComponent<MonsterInFight>().listOfMonsterWhichProtectHim = new List<int>();
         }
 
-        foreach (GameObject charInFight in this.characterObjectList) {
-            charInFight.GetComponent<CharInFight>().OnMouseExit();
-            charInFight.GetComponent<CharInFight>().isSelected = false;
-            charInFight.GetComponent<CharInFight>().targetType = TargetType.NO_TARGET;
+        foreach (GameObject character in this.characterObjectList) {
+            character.GetComponent<CharInFight>().OnMouseExit();
+            character.GetComponent<CharInFight>().isSelected = false;
+            character.GetComponent<CharInFight>().targetType = TargetType.NO_TARGET;
         }
     }
 
@@ -1804,7 +1804,7 @@ public class FightMain : SceneWithHelpWindow {
             {
                 Debug.Log("this spell has a bounce, choose bouncing targets");
                 int numberOfbounce = spellSelected.getNumberOfBounce(this.launcher.getFighter());
-                List<Fighter> alreadySelectedTarget = new List<Fighter>();
+                List<Fighter> bounceCandidateList = new List<Fighter>();
                 if(spellSelected.isBuffSpell())
                 {
                     Debug.Log("add bounce on ally :  target list count"+FightModel.Instance.fightMain.characterObjectList.Count);
@@ -1815,7 +1815,7 @@ public class FightMain : SceneWithHelpWindow {
 
                         if (fighter.getFighter() != null && fighter.getFighter().life > 0 && fighter.position != targeted.position)
                         {
-                            alreadySelectedTarget.Add(fighter);
+                            bounceCandidateList.Add(fighter);
                         }
                     }
                 }
@@ -1828,7 +1828,7 @@ public class FightMain : SceneWithHelpWindow {
                         
                         if (fighter.getFighter() != null && fighter.getFighter().life > 0 && fighter.position != targeted.position)
                         {
-                            alreadySelectedTarget.Add(fighter);
+                            bounceCandidateList.Add(fighter);
                         }
                     }
                 }
@@ -1838,16 +1838,16 @@ public class FightMain : SceneWithHelpWindow {
                 // bounces made. For example, 3 bounces with 2 candidates give 2 bounces.
                 for (int i = 1, j = 0; i <= numberOfbounce && j < 10; i++, j++)
                 {
-                    if(alreadySelectedTarget.Count < i){
+                    if(bounceCandidateList.Count < i){
                         break;
                     }
-                    Fighter selectedForBounce = alreadySelectedTarget.ElementAt(UnityEngine.Random.Range(0, alreadySelectedTarget.Count));
+                    Fighter selectedForBounce = bounceCandidateList.ElementAt(UnityEngine.Random.Range(0, bounceCandidateList.Count));
                     int k = 0;
                     // Re-rolls up to 50 times to avoid a fighter already hit. After 50 tries, the
                     // last pick is kept even if it was already hit.
                     while (fighterList.Contains(selectedForBounce) && k < 50)
                     {
-                        selectedForBounce = alreadySelectedTarget.ElementAt(UnityEngine.Random.Range(0, alreadySelectedTarget.Count));
+                        selectedForBounce = bounceCandidateList.ElementAt(UnityEngine.Random.Range(0, bounceCandidateList.Count));
                         k++;
                     }
                     Debug.Log("bounce on : " + selectedForBounce.getFaceName() + " on position : " + selectedForBounce.position);
@@ -1884,13 +1884,13 @@ public class FightMain : SceneWithHelpWindow {
     public void hideSpellsOfChar(int classeId) {
         foreach (GameObject character in this.characterObjectList)
         {
-			Warrior temp = character.GetComponent<CharInFight>().warrior;
+			Warrior warrior = character.GetComponent<CharInFight>().warrior;
 
-			if (temp == null) {
+			if (warrior == null) {
 				continue;
 			}
 
-            if (temp.getClasse().classeId == classeId) {
+            if (warrior.getClasse().classeId == classeId) {
                 character.GetComponent<CharInFight>().hideSpells();
             }
         }
