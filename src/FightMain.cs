@@ -487,7 +487,7 @@ public class FightMain : SceneWithHelpWindow {
         foreach (Warrior warrior in DungeonModel.Instance.team.warriorList)
         {
             GameObject go = this.characterObjectList.ElementAt(warrior.position);
-            CharInFight charInFight = (CharInFight)go.GetComponent<CharInFight>();
+            CharInFight charInFight = go.GetComponent<CharInFight>();
             charInFight.loadWithWarrior(warrior);
 
             // apply each permanent effect linked to talent
@@ -653,7 +653,7 @@ public class FightMain : SceneWithHelpWindow {
         List<MonsterInFight> monsterInFightList = new List<MonsterInFight>();
         foreach (GameObject go in this.monsterObjectList)
         {
-            MonsterInFight monsterInFight = (MonsterInFight)go.GetComponent<MonsterInFight>();
+            MonsterInFight monsterInFight = go.GetComponent<MonsterInFight>();
             monsterInFightList.Add(monsterInFight);
         }
         foreach (MonsterInFight monsterInFight in monsterInFightList)
@@ -1910,7 +1910,7 @@ public class FightMain : SceneWithHelpWindow {
             }
 
             if (warrior.getClasse().classeId == classeId) {
-                (warrior).unlockedSpell.Add(spellId);
+                warrior.unlockedSpell.Add(spellId);
 				PlayerModel.Instance.team.Save ();
 
                 go.GetComponent<CharInFight>().initializeSpells();
