@@ -640,10 +640,10 @@ public class Warrior : ObjectWithCaract {
         // permet de récupérer la liste de resistance des skills du personnage
         foreach (int skillIndex in this.getClasse().skillList)
         {
-            Skill szeSkillObj = GameModel.Instance.skillList.ElementAt(skillIndex);
-            if (szeSkillObj.resistanceList.Count > 0 && szeSkillObj.isSkillUnlocked(this))
+            Skill skill = GameModel.Instance.skillList.ElementAt(skillIndex);
+            if (skill.resistanceList.Count > 0 && skill.isSkillUnlocked(this))
             {
-                foreach (int resist in szeSkillObj.resistanceList)
+                foreach (int resist in skill.resistanceList)
                 {
                     resultList.Add(resist);
                 }
@@ -740,18 +740,18 @@ public class Warrior : ObjectWithCaract {
             Debug.LogError(getClasse().name + " doesn't have 2 form !");
             return -1;
         }
-        int formAEnlever = getClasse().effectWhichDefinedFirstForm;
-        int formAAjouter = getClasse().effectWhichDefinedSecondForm;
+        int firstFormEffect = getClasse().effectWhichDefinedFirstForm;
+        int secondFormEffect = getClasse().effectWhichDefinedSecondForm;
         if (isInSecondForm())
         {
             Debug.Log("switch to first form");
-            effectManager.removeEffect(formAAjouter, true);
-            effectManager.addEffect(formAEnlever);
+            effectManager.removeEffect(secondFormEffect, true);
+            effectManager.addEffect(firstFormEffect);
             return 1;
         }
         Debug.Log("switch to second form");
-        effectManager.removeEffect(formAEnlever, true);
-        effectManager.addEffect(formAAjouter);
+        effectManager.removeEffect(firstFormEffect, true);
+        effectManager.addEffect(secondFormEffect);
         return 2;
     }
 
