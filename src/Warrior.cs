@@ -471,7 +471,7 @@ public class Warrior : ObjectWithCaract {
                 string statName = prop.Name.Replace("pl_", "");
                 PropertyInfo statNameProp = this.GetType().GetProperty(statName);
 
-                int valueToAdd = System.Convert.ToInt32(floatValueForOneLevel * (level - 1));
+                int valueToAdd = Convert.ToInt32(floatValueForOneLevel * (level - 1));
 
                 int oldValue = int.Parse(statNameProp.GetValue(ownCaractWithPLCaract, null).ToString());
                 int newValue = oldValue + valueToAdd;
@@ -548,7 +548,7 @@ public class Warrior : ObjectWithCaract {
                 PropertyInfo statNameProp = this.GetType().GetProperty(statName);
 
                 // NOTE : on ne gagne pas de stat au niveau 1 car il n'a pas encore levelUp.
-                int valueToAdd = System.Convert.ToInt32(floatValueForOneLevel * (level - 1));
+                int valueToAdd = Convert.ToInt32(floatValueForOneLevel * (level - 1));
 
                 int oldValue = int.Parse(statNameProp.GetValue(this, null).ToString());
                 int newValue = oldValue + valueToAdd;
