@@ -541,9 +541,9 @@ public class ItemObject : SelectableObject, UnityEngine.EventSystems.IPointerEnt
 		ItemOnChar itemOnChar = null;
 		itemOnChar = EquipmentMain.selectedWarrior.GetItemAtPlace(this.item.place);
 		if(itemOnChar.itemId != 0) {
-			foreach(ItemObjectOnChar item in EquipmentMain.itemObjectOnCharList) {
-				if(item.place == this.item.place) {
-					itemObjectEquipped = item.itemObject.GetComponent<ItemObject>();
+			foreach(ItemObjectOnChar itemObjectOnChar in EquipmentMain.itemObjectOnCharList) {
+				if(itemObjectOnChar.place == this.item.place) {
+					itemObjectEquipped = itemObjectOnChar.itemObject.GetComponent<ItemObject>();
 					if(itemObjectEquipped != null) {
 						itemObjectEquipped.DisplayComparisonToolTip(itemDetailContainer.transform.position);
 					}
