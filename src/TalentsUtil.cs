@@ -514,11 +514,11 @@ public class TalentsUtil
     public static bool doesWarriorRespectCondition(Warrior warrior, TalentCondition talentCondition)
     {
         Item currentWeapon = warrior.getCurrentWeapon();
-        Item item = null;
-        ItemOnChar itemAtPlace = warrior.GetItemAtPlace(Place.LEFT_HAND);
-        if (itemAtPlace != null)
+        Item leftHandItem = null;
+        ItemOnChar itemOnChar = warrior.GetItemAtPlace(Place.LEFT_HAND);
+        if (itemOnChar != null)
         {
-            item = GameModel.Instance.getItem(itemAtPlace.itemId);
+            leftHandItem = GameModel.Instance.getItem(itemOnChar.itemId);
         }
         switch (talentCondition)
         {
@@ -536,7 +536,7 @@ public class TalentsUtil
             }
             case TalentCondition.HAS_A_SHIELD:
             {
-                if (item == null || item.subCategory != SubCategory.shield)
+                if (leftHandItem == null || leftHandItem.subCategory != SubCategory.shield)
                 {
                     return false;
                 }
@@ -544,13 +544,13 @@ public class TalentsUtil
             }
             case TalentCondition.HAS_TWO_WEAPON:
             {
-                if (currentWeapon == null || item == null)
+                if (currentWeapon == null || leftHandItem == null)
                 {
                     return false;
                 }
                 // Two weapons means a main weapon plus a left-hand item whose slot is the weapon
                 // slot.
-                return item.place == Place.WEAPON;
+                return leftHandItem.place == Place.WEAPON;
             }
             case TalentCondition.HAS_A_SPEAR:
             {
@@ -562,7 +562,7 @@ public class TalentsUtil
             }
             case TalentCondition.HAS_A_MOJO:
             {
-                if (item == null || item.subCategory != SubCategory.mojo)
+                if (leftHandItem == null || leftHandItem.subCategory != SubCategory.mojo)
                 {
                     return false;
                 }
