@@ -103,7 +103,7 @@ public class TalentsUtil
                 // An unknown name is only logged; the talent still adds 0 and the loop goes on.
                 Debug.LogError(string.Concat("ERROR: bonus ", bonus, " isn't managed in getBonusInTalentForSpell"));
             }
-            total += talentBonus * (float)talentLevel.level;
+            total += talentBonus * talentLevel.level;
         }
         // The float total is truncated toward zero only once, here, so fractional parts from
         // several talents still add up before the cast.
@@ -232,7 +232,7 @@ public class TalentsUtil
             {
                 continue;
             }
-            total += (int)(talentWithId.healManaOnCast * (float)talentLevel.level);
+            total += (int)(talentWithId.healManaOnCast * talentLevel.level);
         }
         return total;
     }
@@ -297,7 +297,7 @@ public class TalentsUtil
             {
                 talentBonus = talentBonus + talentWithId.skillMaxMonster;
             }
-            total += talentBonus * (float)talentLevel.level;
+            total += talentBonus * talentLevel.level;
         }
         return (int)total;
     }
