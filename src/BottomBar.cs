@@ -33,14 +33,14 @@ public class BottomBar : TeamLoader {
 
     private void Start() {
         loadTeam();
-        bool isScene = SceneManager.GetActiveScene().name == "CampaignScene";
+        bool inCampaignScene = SceneManager.GetActiveScene().name == "CampaignScene";
         bool isMenu = SceneManager.GetActiveScene().name == "MenuScene";
 
         // The profile panel starts open only in MenuScene.
         profileContainer.GetComponent<Animator>().SetBool("isClosed", !isMenu);
 
-        shopButton.gameObject.SetActive(isScene && !DevUtils.isMobile());
-        workshopButton.gameObject.SetActive(isScene && !DevUtils.isMobile());
+        shopButton.gameObject.SetActive(inCampaignScene && !DevUtils.isMobile());
+        workshopButton.gameObject.SetActive(inCampaignScene && !DevUtils.isMobile());
         // On consoles the trigger hints take the workshop and arena spots and the workshop button
         // takes my-dungeon's spot.
         if (DevUtils.isConsole()) {
@@ -49,11 +49,11 @@ public class BottomBar : TeamLoader {
             workshopButton.transform.position = mydungeonButton.transform.position;
         }
 
-        arenaButton.gameObject.SetActive(isScene && !DevUtils.isMobile() && !DevUtils.isConsole());
-        mydungeonButton.gameObject.SetActive(isScene && !DevUtils.isMobile() && !DevUtils.isConsole());
+        arenaButton.gameObject.SetActive(inCampaignScene && !DevUtils.isMobile() && !DevUtils.isConsole());
+        mydungeonButton.gameObject.SetActive(inCampaignScene && !DevUtils.isMobile() && !DevUtils.isConsole());
 
-        buttonLT.SetActive(isScene && !DevUtils.isMobile());
-        buttonRT.SetActive(isScene && !DevUtils.isMobile());
+        buttonLT.SetActive(inCampaignScene && !DevUtils.isMobile());
+        buttonRT.SetActive(inCampaignScene && !DevUtils.isMobile());
 
         if (DevUtils.IS_NETWORK_RESTRICTED) {
             this.arenaButton.gameObject.GetComponent<MenuButton>().isLocked = true;
@@ -69,7 +69,7 @@ public class BottomBar : TeamLoader {
         }
 
 
-        if (isScene && PlayerModel.Instance.player.needRefreshShop) {
+        if (inCampaignScene && PlayerModel.Instance.player.needRefreshShop) {
             shopRefreshed.gameObject.SetActive(MenuService.canAccessShop());
             shopRefreshed.GetComponent<Image>().enabled = true;
         }
