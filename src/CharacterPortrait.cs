@@ -62,9 +62,9 @@ public class CharacterPortrait : SoundPlayer, IDropHandler
             }
 
         }
-        catch (Exception ex1)
+        catch (Exception ex)
         {
-            Debug.LogError("problem with onDrop : " + ex1);
+            Debug.LogError("problem with onDrop : " + ex);
         }
     }
 
