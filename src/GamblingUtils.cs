@@ -174,30 +174,30 @@ public class GamblingUtils {
 		UnityEngine.Debug.Log ("get a potion with level " + minLevel + " and " + maxLevel);
 		// Regular potions are type 1 that are neither super potions nor drunk-inducing; lvl_req
 		// bounds are inclusive.
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>((System.Collections.Generic.IEnumerable<Item>)GameModel.Instance.getAllItems(), (System.Func<Item, bool>)(obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 1 && !obj.isSuperPotion && !obj.applyDrunk)));
-		return System.Linq.Enumerable.ElementAt<Item>((System.Collections.Generic.IEnumerable<Item>)listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 1 && !obj.isSuperPotion && !obj.applyDrunk));
+		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
 	public static int selectBeer(){
 
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>((System.Collections.Generic.IEnumerable<Item>)GameModel.Instance.getAllItems(), (System.Func<Item, bool>)(obj => { Boolean applyDrunkTrue = true; return obj.type == 1 && !obj.isSuperPotion && obj.applyDrunk == applyDrunkTrue;})));
-		return System.Linq.Enumerable.ElementAt<Item>((System.Collections.Generic.IEnumerable<Item>)listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.type == 1 && !obj.isSuperPotion && obj.applyDrunk));
+		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
 	public static int selectSuperPotion(int minLevel, int maxLevel){
 
 		// minLevel and maxLevel are not used here; any super potion can be chosen.
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>((System.Collections.Generic.IEnumerable<Item>)GameModel.Instance.getAllItems(), (System.Func<Item, bool>)(obj => { Boolean applyDrunkTrue = true; return obj.type == 1 && obj.isSuperPotion == applyDrunkTrue;})));
-		return System.Linq.Enumerable.ElementAt<Item>((System.Collections.Generic.IEnumerable<Item>)listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.type == 1 && obj.isSuperPotion));
+		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
 	public static int selectWeapon(int minLevel, int maxLevel){
 
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item> ((System.Collections.Generic.IEnumerable<Item>)GameModel.Instance.getAllItems(), (System.Func<Item, bool>)(obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.place == Place.WEAPON && !obj.isHeroic && obj.isAvailableInShop())));
-		return System.Linq.Enumerable.ElementAt<Item>((System.Collections.Generic.IEnumerable<Item>)listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item> (GameModel.Instance.getAllItems(), obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.place == Place.WEAPON && !obj.isHeroic && obj.isAvailableInShop()));
+		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
@@ -205,43 +205,43 @@ public class GamblingUtils {
 
 		// Armor is any non-weapon type 2 slot, excluding heroic items and those not available in
 		// the shop.
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>((System.Collections.Generic.IEnumerable<Item>)GameModel.Instance.getAllItems(), (System.Func<Item, bool>)(obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.place != Place.WEAPON && !obj.isHeroic  && obj.isAvailableInShop())));
-		return System.Linq.Enumerable.ElementAt<Item>((System.Collections.Generic.IEnumerable<Item>)listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.place != Place.WEAPON && !obj.isHeroic  && obj.isAvailableInShop()));
+		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
 	public static int selectHeroic(int minLevel, int maxLevel){
 
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>((System.Collections.Generic.IEnumerable<Item>)GameModel.Instance.getAllItems(), (System.Func<Item, bool>)(obj => { Boolean isHeroic = true; return obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.isHeroic == isHeroic;})));
-		return System.Linq.Enumerable.ElementAt<Item>((System.Collections.Generic.IEnumerable<Item>)listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.isHeroic));
+		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
 	public static int selectResource(int minLevel, int maxLevel){
 
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>((System.Collections.Generic.IEnumerable<Item>)GameModel.Instance.getAllItems(), (System.Func<Item, bool>)(obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 3 && !obj.ignoreLevel && obj.isAvailableInShop())));
-		return System.Linq.Enumerable.ElementAt<Item>((System.Collections.Generic.IEnumerable<Item>)listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 3 && !obj.ignoreLevel && obj.isAvailableInShop()));
+		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
 	public static int selectEnchantedItem(int minLevel, int maxLevel){
 
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>((System.Collections.Generic.IEnumerable<Item>)GameModel.Instance.getAllItems(), (System.Func<Item, bool>)(obj => { Boolean isEnchanted = true; return obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.isEnchanted == isEnchanted;})));
-		return System.Linq.Enumerable.ElementAt<Item>((System.Collections.Generic.IEnumerable<Item>)listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.isEnchanted));
+		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
 	public static int selectNonHeroicItem(int minLevel, int maxLevel){
 
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>((System.Collections.Generic.IEnumerable<Item>)GameModel.Instance.getAllItems(), (System.Func<Item, bool>)(obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && !obj.isHeroic && obj.isAvailableInShop())));
-		return System.Linq.Enumerable.ElementAt<Item>((System.Collections.Generic.IEnumerable<Item>)listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && !obj.isHeroic && obj.isAvailableInShop()));
+		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
 	public static int selectPirateItem(){
 
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>((System.Collections.Generic.IEnumerable<Item>)GameModel.Instance.getAllItems(), (System.Func<Item, bool>)(obj => obj.isPirate && obj.type == 2 && !obj.isHeroic)));
-		return System.Linq.Enumerable.ElementAt<Item>((System.Collections.Generic.IEnumerable<Item>)listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.isPirate && obj.type == 2 && !obj.isHeroic));
+		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 }
