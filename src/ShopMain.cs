@@ -329,7 +329,7 @@ public class ShopMain : SceneWithBack {
 			this.inventoryContainer.reload();
 
 			// Random.Range with ints excludes the upper bound, so the dialogue key ends in 1 to 6.
-			int dialoguesNbr = UnityEngine.Random.Range(1, 7);
+			int dialoguesNbr = Random.Range(1, 7);
 			witchText.key = "SHOP_TEXT_BUY_" + dialoguesNbr;
 			witchText.reloadText();
 		} else {
@@ -355,7 +355,7 @@ public class ShopMain : SceneWithBack {
 			}
 			this.inventoryContainer.reload();
 
-			int dialoguesNbr = UnityEngine.Random.Range(1, 7);
+			int dialoguesNbr = Random.Range(1, 7);
 			witchText.key = "SHOP_TEXT_SELL_" + dialoguesNbr;
 			witchText.reloadText ();
 		}

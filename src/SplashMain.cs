@@ -151,7 +151,7 @@ public class SplashMain : GenericScene
         {
             PlayerModel.Instance.SAVE_CORRUPTED = false;
 
-            if (!UnityEngine.Application.isEditor && DevUtils.isPS4())
+            if (!Application.isEditor && DevUtils.isPS4())
             {
                 PlayerModel.Instance.LoadOnPS4(this.StartWhenGameFinishLoad);
             }
@@ -253,7 +253,7 @@ public class SplashMain : GenericScene
              && Input.GetKeyDown(KeyCode.B))
         {
             PlayerModel.Instance.LoadFromBackup();
-            UnityEngine.Application.Quit();
+            Application.Quit();
         }
 
         if (saveDungeonRequest != null && saveDungeonRequest.Update())
