@@ -92,12 +92,12 @@ public class RouletteResultModal : InfoContainer
         this.themeContainer.SetActive(false);
 
         Image skinImage = this.skinImage.GetComponent<Image>();
-        string productName = "sprites/fight/characters/char_" + character + "/skin_3/char_" + character + "_fight_1";
+        string spritePath = "sprites/fight/characters/char_" + character + "/skin_3/char_" + character + "_fight_1";
 
-        Debug.Log(productName);
+        Debug.Log(spritePath);
 
         this.lastCharacterSkin = character;
-        skinImage.sprite = Resources.Load<Sprite>(productName);
+        skinImage.sprite = Resources.Load<Sprite>(spritePath);
 
         this.skinImage.SetActive(true);
 

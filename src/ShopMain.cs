@@ -62,8 +62,8 @@ public class ShopMain : SceneWithBack {
 		goldDisplay = PlayerModel.Instance.player.gold;
 		this.refreshInventory ();
 		refreshGamblingButtons ();
-		AudioSource soundEnabled = GetComponent<AudioSource> ();
-		soundEnabled.enabled = PlayerModel.Instance.settings.soundEnable;
+		AudioSource audioSource = GetComponent<AudioSource> ();
+		audioSource.enabled = PlayerModel.Instance.settings.soundEnable;
 		skinsButton.SetActive (!DevUtils.hasAGamePad () && !DevUtils.isConsole ());
 		showItems ();
 
