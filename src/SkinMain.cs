@@ -106,11 +106,11 @@ public class SkinMain : SceneWithBack
 
 	public void SelectPreviousCharacter()
 	{
-		for (int num = selectedCharacter - 1; num > -1; num--)
+		for (int i = selectedCharacter - 1; i > -1; i--)
 		{
-			if (!characterFaceList[num].locked)
+			if (!characterFaceList[i].locked)
 			{
-				currentCharSelected = num;
+				currentCharSelected = i;
 				RefreshCharFace();
 				return;
 			}
@@ -149,14 +149,14 @@ public class SkinMain : SceneWithBack
 	public void LoadSkinPanelForWarrior(Warrior warrior)
 	{
 		this.warrior = warrior;
-		int num = 0;
-		int num2 = 0;
+		int lockedSkinCount = 0;
+		int skinCountOffset = 0;
 		if (DevUtils.numberOfDLCReleased >= 3 && selectedCharacter != 0 && selectedCharacter != 2 && selectedCharacter != 4)
 		{
-			num2 = -1;
+			skinCountOffset = -1;
 		}
 		int i = 0;
-		for (; i <= DevUtils.numberOfDLCReleased + num2; i++)
+		for (; i <= DevUtils.numberOfDLCReleased + skinCountOffset; i++)
 		{
 			GameObject gameObject = null;
 			if (skinSelectorGrid.transform.childCount >= i + 1)
@@ -174,7 +174,7 @@ public class SkinMain : SceneWithBack
 			gameObject.GetComponent<SkinSceneSelector>().LoadSkin(warrior, i);
 			if (!PlayerModel.Instance.player.GetSkinManager().HasUnlockSkin(gameObject.GetComponent<SkinSceneSelector>().GetProductId()))
 			{
-				num++;
+				lockedSkinCount++;
 			}
 			gameObject.transform.SetParent(skinSelectorGrid.transform);
 			gameObject.GetComponent<RectTransform>().localScale = new Vector2(1f, 1f);
@@ -183,7 +183,7 @@ public class SkinMain : SceneWithBack
 		{
 			skinSelectorGrid.transform.GetChild(i).gameObject.SetActive(false);
 		}
-		if (num > 0)
+		if (lockedSkinCount > 0)
 		{
 			DRAnalyticsUtils.SendAnalytics("IN_APP_PROCESS", new Dictionary<string, object> { 
 			{
