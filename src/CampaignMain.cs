@@ -131,7 +131,7 @@ public class CampaignMain : SceneWithBack
         // before reaching them.
         EarlyAccessFixShortcut.checkUnlockedSpells();
         Resources.UnloadUnusedAssets();
-        System.GC.Collect();
+        GC.Collect();
     }
 
     // Update is called once per frame

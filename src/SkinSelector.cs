@@ -41,7 +41,7 @@ public class SkinSelector : MonoBehaviour {
                               + "/" 
                               + suffixeString 
                               + skinImage.sprite.name.Replace("char_" + currentCharNumber, "char_" + classeId);
-        UnityEngine.Sprite newSprite = SpriteCacheGetter.GetSpriteCache().GetSprite(spriteSkinUrl);
+        Sprite newSprite = SpriteCacheGetter.GetSpriteCache().GetSprite(spriteSkinUrl);
         if (newSprite == null)
         {
             Debug.LogError("missing sprite : " + spriteSkinUrl);
