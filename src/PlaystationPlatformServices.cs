@@ -33,7 +33,7 @@ public class PlaystationPlatformServices : IPlatformServices
 
     public bool IsBusy()
     {
-        return Sony.PS4.SavedGame.SaveLoad.IsBusy;
+        return SaveLoad.IsBusy;
     }
 
     /// <summary>
@@ -46,18 +46,18 @@ public class PlaystationPlatformServices : IPlatformServices
         psDelegate = new PlaystationSaveDelegate();
 
         //subscribe Main logging events:
-        Sony.PS4.SavedGame.Main.OnLog += psDelegate.OnLog;
-        Sony.PS4.SavedGame.Main.OnLogWarning += psDelegate.OnLogWarning;
-        Sony.PS4.SavedGame.Main.OnLogError += psDelegate.OnLogError;
+        Main.OnLog += psDelegate.OnLog;
+        Main.OnLogWarning += psDelegate.OnLogWarning;
+        Main.OnLogError += psDelegate.OnLogError;
 
         // subscribe to events on SaveLoad
-        Sony.PS4.SavedGame.SaveLoad.OnGameSaved += psDelegate.OnSavedGameSaved;
-        Sony.PS4.SavedGame.SaveLoad.OnGameLoaded += psDelegate.OnSavedGameLoaded;
-        Sony.PS4.SavedGame.SaveLoad.OnGameDeleted += psDelegate.OnSavedGameDeleted;
-        Sony.PS4.SavedGame.SaveLoad.OnCanceled += psDelegate.OnSavedGameCanceled;
-        Sony.PS4.SavedGame.SaveLoad.OnSaveError += psDelegate.OnSaveError;
-        Sony.PS4.SavedGame.SaveLoad.OnLoadError += psDelegate.OnLoadError;
-        Sony.PS4.SavedGame.SaveLoad.OnLoadNoData += psDelegate.OnLoadNoData;
+        SaveLoad.OnGameSaved += psDelegate.OnSavedGameSaved;
+        SaveLoad.OnGameLoaded += psDelegate.OnSavedGameLoaded;
+        SaveLoad.OnGameDeleted += psDelegate.OnSavedGameDeleted;
+        SaveLoad.OnCanceled += psDelegate.OnSavedGameCanceled;
+        SaveLoad.OnSaveError += psDelegate.OnSaveError;
+        SaveLoad.OnLoadError += psDelegate.OnLoadError;
+        SaveLoad.OnLoadNoData += psDelegate.OnLoadNoData;
 
         Main.Initialise();
     }
@@ -170,7 +170,7 @@ public class PlaystationPlatformServices : IPlatformServices
 
         slotParams.iconPath = GetIconPath();
 
-        slotParams.noSpaceSysMsg = Sony.PS4.SavedGame.SaveLoad.DialogSysmsgType.TwoButtons;
+        slotParams.noSpaceSysMsg = SaveLoad.DialogSysmsgType.TwoButtons;
 
         return slotParams;
     }
@@ -181,7 +181,7 @@ public class PlaystationPlatformServices : IPlatformServices
     /// </summary>
     public string ReadFromFile (string filename, StorageCallback storageCallback)
     {
-        Sony.PS4.SavedGame.SaveLoad.LoadGame(GetSlotParam(), false);
+        SaveLoad.LoadGame(GetSlotParam(), false);
         return string.Empty;
     }
 
@@ -195,7 +195,7 @@ public class PlaystationPlatformServices : IPlatformServices
     {
         // The save is UTF-8 JSON. OnSavedGameLoaded decodes it the same way.
         var bytes = Encoding.UTF8.GetBytes(LitJson.JsonMapper.ToJson(PlayerModel.Instance.GetCloudSave()));
-        Sony.PS4.SavedGame.SaveLoad.SaveGame(bytes, GetSlotParam(), false);
+        SaveLoad.SaveGame(bytes, GetSlotParam(), false);
     }
 
 	// PUBLISHER CONTENT
