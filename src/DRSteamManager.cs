@@ -26,8 +26,8 @@ public class DRSteamManager : MonoBehaviour
         else
         {
             Debug.Log("we need to use steam");
-            SteamManager component = base.GetComponent<SteamManager>();
-            component.enabled = true;
+            SteamManager steamManager = base.GetComponent<SteamManager>();
+            steamManager.enabled = true;
             PlatformIntegrationManager.Instance.platformService.GetPlayerInfos(new PlayerInfosCallback((PlayerInfos playerInfos) => {
                 return;
             }, new Action<string>((string msg) => {
