@@ -30,16 +30,16 @@ public class DRSteamManager : MonoBehaviour
             steamManager.enabled = true;
             PlatformIntegrationManager.Instance.platformService.GetPlayerInfos(new PlayerInfosCallback((PlayerInfos playerInfos) => {
                 return;
-            }, new Action<string>((string msg) => {
+            }, (string msg) => {
                 Debug.Log(string.Concat("Error : ", msg));
                 return;
-            })));
-            PlatformIntegrationManager.Instance.platformService.GetFriendList(new PlayerFriendListCallback(new Action<List<PlatformFriend>>((List<PlatformFriend> friendList) => {
+            }));
+            PlatformIntegrationManager.Instance.platformService.GetFriendList(new PlayerFriendListCallback((List<PlatformFriend> friendList) => {
                 return;
-            }), new Action<string>((string msg) => {
+            }, (string msg) => {
                 Debug.Log(string.Concat("Error : ", msg));
                 return;
-            })));
+            }));
         }
     }
 
