@@ -50,7 +50,7 @@ public class PlatformFriend
         set;
     }
 
-    public PlatformFriend.StatusEnum status
+    public StatusEnum status
     {
         get;
         set;

@@ -176,7 +176,7 @@ public class WebPlatformServices : IPlatformServices {
     /// </summary>
     public string ReadFromFile(string filename, StorageCallback storageCallback) {
 
-      var request = new PlayFab.ClientModels.GetUserDataRequest() {
+      var request = new GetUserDataRequest() {
         PlayFabId = playFabId,
         Keys = null
       };  
