@@ -79,7 +79,7 @@ public class StorageCallback
     {
         if (onSuccess == null)
         {
-            onSuccess = new Action(this.EmptySuccess);
+            onSuccess = this.EmptySuccess;
         }
         this.success = onSuccess;
         this.error = onError;

@@ -23,7 +23,7 @@ public class InstallInfos
 
     public override string ToString()
     {
-        return string.Format("[InstallInfos: installed={0}, punSizeOnDisk={1}, pchFolder={2}, cchFolderSize={3}, punTimeStamp={4}]", new object[] { this.installed, this.punSizeOnDisk, this.pchFolder, this.cchFolderSize, this.punTimeStamp });
+        return string.Format("[InstallInfos: installed={0}, punSizeOnDisk={1}, pchFolder={2}, cchFolderSize={3}, punTimeStamp={4}]", this.installed, this.punSizeOnDisk, this.pchFolder, this.cchFolderSize, this.punTimeStamp);
     }
 }
 
