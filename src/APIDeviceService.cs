@@ -26,13 +26,13 @@ public class APIDeviceService : AbstractService
     /// </summary>
     public override string JSONEncode()
     {
-        APIDeviceRequest feedbackrequest = new APIDeviceRequest();
-        feedbackrequest.fillWithInformations();
+        APIDeviceRequest deviceRequest = new APIDeviceRequest();
+        deviceRequest.fillWithInformations();
 
-        feedbackrequest.id = deviceId;
+        deviceRequest.id = deviceId;
 
-        Debug.Log("call api device with json : " + LitJson.JsonMapper.ToJson(feedbackrequest));
+        Debug.Log("call api device with json : " + LitJson.JsonMapper.ToJson(deviceRequest));
 
-        return LitJson.JsonMapper.ToJson(feedbackrequest);
+        return LitJson.JsonMapper.ToJson(deviceRequest);
     }
 }
