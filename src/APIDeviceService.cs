@@ -31,8 +31,8 @@ public class APIDeviceService : AbstractService
 
         deviceRequest.id = deviceId;
 
-        Debug.Log("call api device with json : " + LitJson.JsonMapper.ToJson(deviceRequest));
+        Debug.Log("call api device with json : " + JsonMapper.ToJson(deviceRequest));
 
-        return LitJson.JsonMapper.ToJson(deviceRequest);
+        return JsonMapper.ToJson(deviceRequest);
     }
 }

@@ -30,6 +30,6 @@ public class FeedbackService : AbstractService
 
         Debug.Log("push feedback for device : " + this.feedbackRequest.deviceId);
 
-        return LitJson.JsonMapper.ToJson(this.feedbackRequest);
+        return JsonMapper.ToJson(this.feedbackRequest);
     }
 }

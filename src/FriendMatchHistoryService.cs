@@ -25,6 +25,6 @@ public class FriendMatchHistoryService : AbstractService
 
         Debug.Log("friend match result for device : " + jsonData.deviceId);
 
-        return LitJson.JsonMapper.ToJson(jsonData);
+        return JsonMapper.ToJson(jsonData);
     }
 }

@@ -31,6 +31,6 @@ public class MatchAcceptService : AbstractService {
 
         Debug.Log("accept friend match with friend : " + jsonData.friendId);
 
-        return LitJson.JsonMapper.ToJson(jsonData);
+        return JsonMapper.ToJson(jsonData);
     }
 }
