@@ -17,8 +17,8 @@ public class ScreenDimensions
   /// </summary>
   public override bool Equals(object obj)
   {    
-    ScreenDimensions a = obj as ScreenDimensions;
-    return a != null && a.width == width && a.height == height;
+    ScreenDimensions other = obj as ScreenDimensions;
+    return other != null && other.width == width && other.height == height;
   }
 
   /// <summary>
