@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Gamble pricing, dice roll and loot selection.
@@ -76,7 +78,7 @@ public class GamblingUtils {
 	}
 
 	public static int bet(int priceCategory, int theme, Boolean blueprint){
-		System.Collections.Generic.List<GamblingRate> rates;
+		List<GamblingRate> rates;
 		if (!blueprint){
 			rates = GamblingLD.getGamblingRateFor (priceCategory, theme);
 		}else{
@@ -174,30 +176,30 @@ public class GamblingUtils {
 		UnityEngine.Debug.Log ("get a potion with level " + minLevel + " and " + maxLevel);
 		// Regular potions are type 1 that are neither super potions nor drunk-inducing; lvl_req
 		// bounds are inclusive.
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 1 && !obj.isSuperPotion && !obj.applyDrunk));
-		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		List<Item> listItem = GameModel.Instance.getAllItems().Where(obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 1 && !obj.isSuperPotion && !obj.applyDrunk).ToList();
+		return listItem.ElementAt(UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
 	public static int selectBeer(){
 
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.type == 1 && !obj.isSuperPotion && obj.applyDrunk));
-		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		List<Item> listItem = GameModel.Instance.getAllItems().Where(obj => obj.type == 1 && !obj.isSuperPotion && obj.applyDrunk).ToList();
+		return listItem.ElementAt(UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
 	public static int selectSuperPotion(int minLevel, int maxLevel){
 
 		// minLevel and maxLevel are not used here; any super potion can be chosen.
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.type == 1 && obj.isSuperPotion));
-		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		List<Item> listItem = GameModel.Instance.getAllItems().Where(obj => obj.type == 1 && obj.isSuperPotion).ToList();
+		return listItem.ElementAt(UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
 	public static int selectWeapon(int minLevel, int maxLevel){
 
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item> (GameModel.Instance.getAllItems(), obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.place == Place.WEAPON && !obj.isHeroic && obj.isAvailableInShop()));
-		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		List<Item> listItem = GameModel.Instance.getAllItems().Where(obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.place == Place.WEAPON && !obj.isHeroic && obj.isAvailableInShop()).ToList();
+		return listItem.ElementAt(UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
@@ -205,43 +207,43 @@ public class GamblingUtils {
 
 		// Armor is any non-weapon type 2 slot, excluding heroic items and those not available in
 		// the shop.
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.place != Place.WEAPON && !obj.isHeroic  && obj.isAvailableInShop()));
-		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		List<Item> listItem = GameModel.Instance.getAllItems().Where(obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.place != Place.WEAPON && !obj.isHeroic  && obj.isAvailableInShop()).ToList();
+		return listItem.ElementAt(UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
 	public static int selectHeroic(int minLevel, int maxLevel){
 
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.isHeroic));
-		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		List<Item> listItem = GameModel.Instance.getAllItems().Where(obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.isHeroic).ToList();
+		return listItem.ElementAt(UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
 	public static int selectResource(int minLevel, int maxLevel){
 
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 3 && !obj.ignoreLevel && obj.isAvailableInShop()));
-		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		List<Item> listItem = GameModel.Instance.getAllItems().Where(obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 3 && !obj.ignoreLevel && obj.isAvailableInShop()).ToList();
+		return listItem.ElementAt(UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
 	public static int selectEnchantedItem(int minLevel, int maxLevel){
 
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.isEnchanted));
-		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		List<Item> listItem = GameModel.Instance.getAllItems().Where(obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && obj.isEnchanted).ToList();
+		return listItem.ElementAt(UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
 	public static int selectNonHeroicItem(int minLevel, int maxLevel){
 
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && !obj.isHeroic && obj.isAvailableInShop()));
-		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		List<Item> listItem = GameModel.Instance.getAllItems().Where(obj => obj.lvl_req <= maxLevel && obj.lvl_req >= minLevel && obj.type == 2 && !obj.isHeroic && obj.isAvailableInShop()).ToList();
+		return listItem.ElementAt(UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 
 	public static int selectPirateItem(){
 
-		System.Collections.Generic.List<Item> listItem = System.Linq.Enumerable.ToList<Item>(System.Linq.Enumerable.Where<Item>(GameModel.Instance.getAllItems(), obj => obj.isPirate && obj.type == 2 && !obj.isHeroic));
-		return System.Linq.Enumerable.ElementAt<Item>(listItem, UnityEngine.Random.Range (0, listItem.Count)).item_id;
+		List<Item> listItem = GameModel.Instance.getAllItems().Where(obj => obj.isPirate && obj.type == 2 && !obj.isHeroic).ToList();
+		return listItem.ElementAt(UnityEngine.Random.Range (0, listItem.Count)).item_id;
 
 	}
 }
